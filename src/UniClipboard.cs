@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class UniClipboard {
+
+    static IBoard _board;
+
+    /// <summary>
+    /// Created on first use and then kept. This getter always builds AndroidBoard, which needs the
+    /// Android Java runtime.
+    /// </summary>
+    static IBoard board {
+        get {
+            if (_board == null) _board = new AndroidBoard();
+            return _board;
+        }
+    }
+    public static void SetText(string str) {
+        Debug.Log("SetText");
+        board.SetText(str);
+    }
+    public static string GetText() {
+        return board.GetText();
+    }
+
+}
+
+class EditorBoard : IBoard {
+    public void SetText(string str) {
+        GUIUtility.systemCopyBuffer = str;
+    }
+
+    public string GetText() {
+        return GUIUtility.systemCopyBuffer;
+    }
+}
+
+class AndroidBoard : IBoard {
+
+    AndroidJavaClass cb = new AndroidJavaClass("jp.ne.donuts.uniclipboard.Clipboard");
+
+    public void SetText(string str) {
+        Debug.Log("Set Text At AndroidBoard: " + str);
+        cb.CallStatic("setText", str);
+    }
+
+    public string GetText() {
+        return cb.CallStatic<string>("getText");
+    }
+}
