@@ -45,7 +45,7 @@ public class BlockCheckPanel : MonoBehaviour
     /// </summary>
     private IEnumerator SaveImpl()
     {
-        for (int i = (int)BlockType.CardType.Sixth3Pipe; i < (int)BlockType.CardType.Sixth3Pipe + 1; i++)
+        for (int i = (int)BlockType.CardType.Takefu; i < (int)BlockType.CardType.Takefu + 1; i++)
         {
             BlockType.CardType cardType = (BlockType.CardType)i;
             int maxLevel = BlockType.MaxLevel(cardType);

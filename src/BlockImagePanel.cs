@@ -43,7 +43,7 @@ public class BlockImagePanel : MonoBehaviour
     private IEnumerator SaveImpl()
     {
         List<List<DebugInfo>> infoLists = new List<List<DebugInfo>>();
-        for (int i = (int)BlockType.CardType.Circle; i < (int)BlockType.CardType.Circle + 2; i++)
+        for (int i = (int)BlockType.CardType.Hole; i < (int)BlockType.CardType.Hole + 2; i++)
         {
             List<DebugInfo> infoList = new List<DebugInfo>();
             BlockType.CardType cardType = (BlockType.CardType)i;

@@ -40,7 +40,7 @@ public class DDCellManager : MonoBehaviour {
 
         // A dropped block stays and is handed to GameManager. A skill item is destroyed after use.
         // Other drag types are ignored.
-        if (desc.item.dragType == DragAndDropItem.DragType.Block) {
+        if (desc.item.dragType == DragAndDropItem.DragType.GameBlock) {
             int blockIndex = desc.item.GetComponent<BlockGroup>()
                 .parentBlock.parentBox.boxIndex;
             DragAndDropCell cell = desc.destinationCell;

@@ -67,7 +67,7 @@ public class GamePanel : MonoBehaviour
     public void GiveUp(bool isSoundPlay)
     {
         if (ModeManager.Instance().GetMode() == ModeManager.Mode.Replay) return;
-        if (GameManager.Instance().gameState != GameManager.GameState.Play) return;
+        if (GameManager.Instance().gameState != GameManager.GameState.OnPlayer1) return;
 
         ZenneNixSoundManager.Instance().PlaySoundClick();
         GameManager.Instance().GiveUp(GameManager.Instance().Player1.IsBlack);
@@ -94,7 +94,7 @@ public class GamePanel : MonoBehaviour
             else
             {
                 giveupButton.gameObject.SetActive(true);
-                if (GameManager.Instance().gameState != GameManager.GameState.Play)
+                if (GameManager.Instance().gameState != GameManager.GameState.OnPlayer1)
                 {
                     giveupButton.interactable = false;
                 }

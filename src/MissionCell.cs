@@ -24,6 +24,8 @@ public class MissionCell : MonoBehaviour {
     private MissionTargetPanel missionTargetPanel;
     [SerializeField]
     private MissionCellAnimation missionCellAnimation;
+    [SerializeField]
+    private DailyMissionPanel dailyMissionPanel;
 
     private Mission currentMission;
     public int index = -1;
@@ -88,6 +90,9 @@ public class MissionCell : MonoBehaviour {
 
 
     private void SetDailyMissionImpl(Mission mission) {
+        if(dailyMissionPanel != null) {
+            dailyMissionPanel.SetDailyMission(mission.dailyMisionInfo);
+        }
         missionTargetPanel.SetMissionType(mission.missionType);
         // Daily missions read one shared current value whatever their type.
         var current = DailyMissionManager.Instance().GetCurrentValue();

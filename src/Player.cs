@@ -121,7 +121,7 @@ public class Player : MonoBehaviour
 			return false;
 		}
 		// 自分のターンではない
-		else if(GameManager.Instance().gameState != GameManager.GameState.Play)
+		else if(GameManager.Instance().gameState != GameManager.GameState.OnPlayer1)
 		{
 			return false;
 		}
@@ -170,7 +170,7 @@ public class Player : MonoBehaviour
 		}
 		
 		// 自分のターンではない
-		if(GameManager.Instance().gameState != GameManager.GameState.Play)
+		if(GameManager.Instance().gameState != GameManager.GameState.OnPlayer1)
 		{
 			return false;
 		}
@@ -358,7 +358,7 @@ public class Player : MonoBehaviour
 			{
 				StartCoroutine(CPUSkill(result.skillInfo));
 			}
-			else if(result.answerType == CPUAnswer.AnswerType.CELL && result.placeInfo != null)
+			else if(result.answerType == CPUAnswer.AnswerType.BLOCK && result.placeInfo != null)
 			{
 				blockBoxes[result.placeInfo.boxIndex].AutoPlace(result.placeInfo);
 			}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.Chat;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 

@@ -1,0 +1,90 @@
+// The host's commands (README): each takes one input line and returns what it shows.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Commands
+{
+	/// <summary>Runs one command line; returns its output (may be empty).</summary>
+	public static string Run(string line)
+	{
+		var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#")) return "";
+		switch (words[0])
+		{
+			case "tap": return Tap(words[1], words.Skip(2).ToArray());
+			case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return "";
+			case "show": return Show();
+			case "pause": Engine.SendToAll("OnApplicationPause", true); return "";
+			case "resume": Engine.SendToAll("OnApplicationPause", false); return "";
+			case "quit": Engine.SendToAll("OnApplicationQuit", null); return "";
+			case "net": Application.internetReachability = Net(words[1]); return "";
+			default: return "unknown command: " + words[0];
+		}
+	}
+
+	/// <summary>
+	/// Runs frames for that much game time, no faster than real time: the game's turn clock, the
+	/// CPU's thinking limit and the pause check read the system clock.
+	/// </summary>
+	public static void Wait(float seconds)
+	{
+		var clock = Stopwatch.StartNew();
+		float start = Time.time;
+		while (Time.time - start < seconds - 0.001f)
+		{
+			Engine.Step();
+			double ahead = Time.time - start - clock.Elapsed.TotalSeconds;
+			if (ahead > 0) Thread.Sleep((int)(ahead * 1000));
+		}
+	}
+
+	static NetworkReachability Net(string word)
+	{
+		switch (word)
+		{
+			case "none": return NetworkReachability.NotReachable;
+			case "wifi": return NetworkReachability.ReachableViaLocalAreaNetwork;
+			case "carrier": return NetworkReachability.ReachableViaCarrierDataNetwork;
+			default: throw new ArgumentException("net none|wifi|carrier");
+		}
+	}
+
+	/// <summary>Presses the button that calls Type.Method on the active component of that type.</summary>
+	static string Tap(string typeDotMethod, string[] args)
+	{
+		var parts = typeDotMethod.Split('.');
+		var target = Scene.AllComponents().FirstOrDefault(c => c.GetType().Name == parts[0] && c.gameObject.activeInHierarchy)
+			?? Scene.AllComponents().FirstOrDefault(c => c.GetType().Name == parts[0]);
+		if (target == null) return "no " + parts[0];
+		var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+			.First(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+		var values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
+		var result = method.Invoke(target, values);
+		Engine.Step();
+		return result == null ? "" : result.ToString();
+	}
+
+	static object Parse(string word, Type type)
+	{
+		if (type.IsEnum) return Enum.Parse(type, word);
+		return Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Each active Text with its path.</summary>
+	static string Show()
+	{
+		var sb = new StringBuilder();
+		foreach (var text in Scene.AllComponents().OfType<Text>().Where(t => t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(t.text)))
+		{
+			sb.AppendLine(Scene.PathOf(text.transform) + ": " + text.text.Replace("\n", " / "));
+		}
+		return sb.ToString().TrimEnd();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// UniClipboard のクリップボード実装。
+/// </summary>
+interface IBoard {
+	void SetText(string str);
+	string GetText();
+}
