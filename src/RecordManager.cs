@@ -20,25 +20,22 @@ public class RecordManager : MonoBehaviour
 	{
 		Win,
 		Defeat,
-		Draw,
 	}
 
 	const string blackVictoryKey = "RecordManager.BlackVictoryKey";
 	const string whiteVictoryKey = "RecordManager.WhiteVictoryKey";
 	const string blackDefeatKey = "RecordManager.BlackDefeatKey";
 	const string whiteDefeatKey = "RecordManager.WhiteDefeatKey";
-	const string drawKey = "RecordManager.DrawKey";
 	const string straightVictoryKey = "RecordManager.StraightVictoryKey";
 
 	int blackVictory;
 	int whiteVictory;
 	int blackDefeat;
 	int whiteDefeat;
-	int draw;
 	int straightVictory;
 	bool isLoaded = false;
 
-	// 現在の連勝数（引き分けか負けで0に戻る）
+	// 現在の連勝数（負けで0に戻る）
 	public int StraightVictory {
 		get {
 			Load();
@@ -58,11 +55,8 @@ public class RecordManager : MonoBehaviour
 		if (resultType == ResultType.Win) {
 			if (isBlack) { blackVictory++; } else { whiteVictory++; }
 			straightVictory++;
-		} else if (resultType == ResultType.Defeat) {
-			if (isBlack) { blackDefeat++; } else { whiteDefeat++; }
-			straightVictory = 0;
 		} else {
-			draw++;
+			if (isBlack) { blackDefeat++; } else { whiteDefeat++; }
 			straightVictory = 0;
 		}
 		Save();
@@ -74,7 +68,7 @@ public class RecordManager : MonoBehaviour
 	public void Clear()
 	{
 		isLoaded = true;
-		blackVictory = whiteVictory = blackDefeat = whiteDefeat = draw = straightVictory = 0;
+		blackVictory = whiteVictory = blackDefeat = whiteDefeat = straightVictory = 0;
 		Save();
 	}
 
@@ -84,7 +78,6 @@ public class RecordManager : MonoBehaviour
 		ObscuredPrefs.SetInt(whiteVictoryKey, whiteVictory);
 		ObscuredPrefs.SetInt(blackDefeatKey, blackDefeat);
 		ObscuredPrefs.SetInt(whiteDefeatKey, whiteDefeat);
-		ObscuredPrefs.SetInt(drawKey, draw);
 		ObscuredPrefs.SetInt(straightVictoryKey, straightVictory);
 	}
 
@@ -99,7 +92,6 @@ public class RecordManager : MonoBehaviour
 		whiteVictory = LoadInt(whiteVictoryKey);
 		blackDefeat = LoadInt(blackDefeatKey);
 		whiteDefeat = LoadInt(whiteDefeatKey);
-		draw = LoadInt(drawKey);
 		straightVictory = LoadInt(straightVictoryKey);
 	}
 

@@ -7,12 +7,6 @@ using Xunit;
 /// <summary>Issue 2's jobs: start and loading, the network check, the clipboard.</summary>
 public class StartTests
 {
-	static void Launch()
-	{
-		Scene.Start();
-		Commands.Run("wait 0.5");
-	}
-
 	[Fact]
 	public void StartLoadsTheGameSceneOnceAndKeepsTheLoadPanel()
 	{
@@ -31,7 +25,7 @@ public class StartTests
 	[Fact]
 	public void ShowAndHideUseTheSharedLoadPanelThenTheirOwn()
 	{
-		Launch();
+		Launcher.Launch();
 		var own = Scene.Path("Canvas/NetworkConnectingPanel");
 		var load = NetworkConnectingPanel.loadTestStatic.gameObject;
 		load.SetActive(false);
@@ -58,7 +52,7 @@ public class StartTests
 	[Fact]
 	public void NetworkPanelFollowsReachability()
 	{
-		Launch();
+		Launcher.Launch();
 		var panel = Scene.Path("Canvas/WifiConnectionPanel");
 		Commands.Run("net none");
 		Commands.Run("wait 3.1");
@@ -79,7 +73,7 @@ public class StartTests
 	[Fact]
 	public void ClipboardReturnsWhatWasSet()
 	{
-		Launch();
+		Launcher.Launch();
 		UniClipboard.SetText("invite code 42");
 		Assert.Equal("invite code 42", UniClipboard.GetText());
 	}

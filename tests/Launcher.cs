@@ -1,0 +1,17 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+
+/// <summary>Starts the program as the host does, for the tests.</summary>
+public static class Launcher
+{
+	/// <summary>Starts on the loading scene and runs until the game scene is up. A returning
+	/// player (tutorial finished) unless told otherwise; prefs and services files are optional.</summary>
+	public static void Launch(bool tutorialFinished = true, string prefs = null, string services = null)
+	{
+		Scene.Start(prefs, services);
+		if (tutorialFinished)
+		{
+			ObscuredPrefs.SetInt("TutorialManager.TutorialFinishKey", 1);
+		}
+		Commands.Run("wait 0.5");
+	}
+}
