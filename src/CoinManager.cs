@@ -199,6 +199,7 @@ public class CoinManager : MonoBehaviour {
     public void CancelUseCoinTemplate() {
         // Reloading rebuilds the total from the saved counts, which drops the pending deduction.
         Load();
+        useCoinTemplateNumber = 0;
     }
 
     void Save() {

@@ -216,7 +216,10 @@ public class GameManager : MonoBehaviour {
 		} else {
 			isWin = player1IsBlack ? black > white : white > black;
 		}
-		Settle(isWin, isGiveUp, number, black, white);
+		// チュートリアルの対戦は記録しない
+		if (!TutorialBattleManager.Instance().IsBattleTutorial()) {
+			Settle(isWin, isGiveUp, number, black, white);
+		}
 
 		resultText.text = (isWin ? "WIN" : "LOSE") + "  " + black + " - " + white;
 		resultText.gameObject.SetActive(true);
@@ -241,6 +244,7 @@ public class GameManager : MonoBehaviour {
 		int cellNumber = player1IsBlack ? number.blackCell : number.whiteCell;
 		int flagNumber = player1IsBlack ? number.blackFlag : number.whiteFlag;
 		DailyMissionManager.Instance().SetResult(player1IsBlack, resultType, flagNumber, player1IsBlack ? black : white);
+		MissionManager.Instance().SetResult(player1IsBlack, resultType, flagNumber, player1IsBlack ? black : white);
 		CrownTreasureManager.Instance().Reserve(cellNumber, flagNumber);
 		if (isFriendBattle && isWin && friendBattleIds != null) {
 			FriendRecordManager.Instance().Victory(friendBattleIds.friendFirebaseId);

@@ -45,9 +45,8 @@ public class MissionPanel : MonoBehaviour {
         missionCell.GoodByeAnimation(()=>{
             Debug.Log("EndMissionCellAnimation");
             if(nextMission != null){
-                // The new cell is not added to missionCellList. It survives until Show's rebuild,
-                // which then creates a separate copy.
                 var c = Instantiate(cellTemplates [missionCell.index], cellTemplates [missionCell.index].transform.parent);
+                missionCellList.Add(c);
                 c.index = missionCell.index;
                 c.SetMission(nextMission);
                 c.gameObject.SetActive(true);

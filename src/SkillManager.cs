@@ -49,6 +49,8 @@ public class SkillManager : MonoBehaviour {
 	/// 手番の側のスキルを target に使う。cellInfoes は当たるマス(DragDropSkillUtility)。
 	/// </summary>
 	public void UseSkill(CellInfo target, List<CellInfo> cellInfoes) {
+		// 落としたスキルの設置はここで終わり(時間切れの判定を止めていた)
+		DragAndDropItem.isOnPlacing = false;
 		GameManager game = GameManager.Instance();
 		bool isBlack = game.IsBlackTurn();
 		SkillBattleInfo info = GetSkillBattleInfo(isBlack);

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (legacy API): an ad is always ready, and showing one reports Finished at once.
+// Stand-in for Unity Ads (legacy API): an ad is ready (none if services.json "ads" has "unityAds": false), and showing one reports Finished at once.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -12,7 +12,11 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool IsReady(string placementId) { return true; }
+		public static bool IsReady(string placementId)
+		{
+			var fill = Stubs.ServiceData.Section("ads")["unityAds"];
+			return fill == null || (bool)fill;
+		}
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the AppLovin plug-in: a rewarded ad loads at once and shows; events go as onAppLovinEventReceived to the listener object.
+// Stand-in for the AppLovin plug-in: a rewarded ad loads at once (none if services.json "ads" has "appLovin": false) and shows; events go as onAppLovinEventReceived to the listener object.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,8 +15,9 @@ public static class AppLovin
 
 	public static void LoadRewardedInterstitial()
 	{
-		loaded = true;
-		Notify("LOADEDREWARDED");
+		var fill = Stubs.ServiceData.Section("ads")["appLovin"];
+		loaded = fill == null || (bool)fill;
+		Notify(loaded ? "LOADEDREWARDED" : "LOADREWARDEDFAILED");
 	}
 
 	public static void ShowRewardedInterstitial()

@@ -221,6 +221,7 @@ public static class PhotonNetwork
 			Debug.LogError("Failed to InstantiateSceneObject prefab: " + prefabName + ". Client should be MasterClient.");
 			return null;
 		}
+		Debug.Log("PhotonNetwork: " + prefabName + " at " + position);
 		GameObject go = new GameObject(prefabName);
 		go.transform.position = position;
 		go.transform.rotation = rotation;

@@ -1,5 +1,5 @@
 // Stand-in for the native share plug-in (SocialLibrary): posts to Twitter, Facebook and LINE, the device's share sheet
-// and Facebook app invitations. Each post or invitation is recorded in Sent and answered at once with Answer, sent to
+// and Facebook app invitations. Each post or invitation is recorded in Sent and answered at once (Answer below), sent to
 // the named object's method (UnitySendMessage) or to the callback.
 using System;
 using System.Collections.Generic;
@@ -9,8 +9,14 @@ namespace SocialLibrary
 {
 	public static class NativeSocial
 	{
-		/// <summary>What the next post or invitation answers; "Result: Succeed" is the plug-in's success text.</summary>
-		public static string Answer = "Result: Succeed";
+		/// <summary>What the posts and invitations answer: this when set, else the services file's "socialLibrary"
+		/// "answer", else "Result: Succeed" (the plug-in's success text).</summary>
+		public static string Answer;
+
+		static string Answered()
+		{
+			return Answer ?? (string)Stubs.ServiceData.Section("socialLibrary")["answer"] ?? "Result: Succeed";
+		}
 
 		/// <summary>Every post and invitation, as "service: text" (plus " [image]" when a picture is attached).</summary>
 		public static readonly List<string> Sent = new List<string>();
@@ -25,7 +31,7 @@ namespace SocialLibrary
 				var target = GameObject.Find(gameObjectName);
 				if (target != null)
 				{
-					target.SendMessage(callbackMethodName, Answer);
+					target.SendMessage(callbackMethodName, Answered());
 				}
 			}
 		}
@@ -36,7 +42,7 @@ namespace SocialLibrary
 			Record(service + " invite", text, null);
 			if (onResult != null)
 			{
-				onResult(Answer);
+				onResult(Answered());
 			}
 		}
 

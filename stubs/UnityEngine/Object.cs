@@ -35,10 +35,10 @@ namespace UnityEngine {
 		}
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
-		// 部品を渡されたときもそのルートの GameObject を残す
+		// ルートの GameObject (またはその部品) だけが残る。子に対しては何もしない
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject g = target as GameObject ?? (target as Component)?.go;
-			if ((object)g != null) g.transform.Root().go.dontDestroy = true;
+			if ((object)g != null && g.transform.parent == null) g.dontDestroy = true;
 		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, default(Vector3), default(Quaternion)); }
