@@ -1,4 +1,5 @@
 // The host's scene builder: the objects of issue 10 (watching, no-time-limit, Photon).
+using ExitGames.Client.Photon.LoadBalancing;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -53,5 +54,19 @@ public class PhotonDemoConnect : MonoBehaviour
 	public void JoinRoom(string roomName)
 	{
 		PhotonNetwork.JoinRoom(roomName);
+	}
+
+	/// <summary>
+	/// The host plays the server: a web RPC reply with that name, return code (negative: none) and
+	/// message, read by WebRpcResponse; returns its full text.
+	/// </summary>
+	public string WebRpcReply(string name, int code, string message)
+	{
+		var response = new ExitGames.Client.Photon.OperationResponse();
+		response.Parameters[ParameterCode.UriPath] = name;
+		if (code >= 0) response.Parameters[ParameterCode.WebRpcReturnCode] = (byte)code;
+		response.Parameters[ParameterCode.WebRpcParameters] = new System.Collections.Generic.Dictionary<string, object> { ["players"] = 2 };
+		response.Parameters[ParameterCode.WebRpcReturnMessage] = message;
+		return new WebRpcResponse(response).ToStringFull();
 	}
 }
