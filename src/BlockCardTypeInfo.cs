@@ -38,7 +38,7 @@ public class BlockCardTypeInfo {
 	/// <summary>
 	/// 1 から BlockType.MaxLevel まで。経験値0(持っていない)はレベル1。
 	/// </summary>
-	int Level() {
+	public int Level() {
 		int level = 1;
 		int maxLevel = BlockType.MaxLevel(cardType);
 		for (int i = 2; i <= maxLevel; i++) {

@@ -18,7 +18,7 @@ public class Card : MonoBehaviour
 	public void SetType(BlockCardTypeInfo info)
 	{
 		titleText.text = BlockType.BlockTitle(info.cardType);
-		levelText.text = "Lv." + Level(info);
+		levelText.text = "Lv." + info.Level();
 	}
 
 	public void Select()
@@ -37,23 +37,5 @@ public class Card : MonoBehaviour
 		{
 			infoButtonClickedCallBack(index);
 		}
-	}
-
-	/// <summary>
-	/// The highest level whose LevelExp the card's exp has reached (LevelExp is the exp a level
-	/// starts at), from 1 up to the card's highest level.
-	/// </summary>
-	private static int Level(BlockCardTypeInfo info)
-	{
-		int level = 1;
-		int maxLevel = BlockType.MaxLevel(info.cardType);
-		for (int i = 2; i <= maxLevel; i++)
-		{
-			if (info.cardExp >= BlockCardTypeInfo.LevelExp(i))
-			{
-				level = i;
-			}
-		}
-		return level;
 	}
 }
