@@ -87,7 +87,8 @@ public class WatchingTests
 		Commands.Run("tap ItemPanel.Show Random");
 		Commands.Run("tap ItemPanel.BattleButtonClicked");
 		Engine.Run(PhotonMatchingManager.WaitTime + PhotonMatchingManager.ShowEnemyTime + 0.5f);
-		for (int i = 0; i < 300 && GameManager.Instance().gameState != GameManager.GameState.OnPlayer1; i++) Engine.Step();
+		// The CPU may move first: its thinking takes real time.
+		for (int i = 0; i < 100 && GameManager.Instance().gameState != GameManager.GameState.OnPlayer1; i++) Commands.Wait(0.1f);
 		Commands.Run("wait 1.5");
 		Assert.Equal(GameManager.GameState.OnPlayer1, GameManager.Instance().gameState);
 		Assert.Equal(BattleTimeManager.InitialTime, BattleTimeManager.Instance().GetLeftTime(true));
