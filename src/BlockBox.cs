@@ -54,7 +54,20 @@ public class BlockBox : MonoBehaviour {
 			}
 		}
 		group.transform.localPosition = Vector3.zero;
+		group.transform.rotation = Quaternion.identity;
 		currentBlock.SetType(info, GetPlayer().IsBlack);
+	}
+
+	/// <summary>
+	/// 回転ボタン: 回せる時、ブロックを絵ごと反時計回りに 90 度回し、置けるマスを計算し直す。
+	/// </summary>
+	public void RotateButtonClicked() {
+		if (!GetPlayer().CanRotate()) {
+			return;
+		}
+		currentBlock.direction = (Block.Direction)(((int)currentBlock.direction + 1) % 4);
+		currentBlock.GetComponentInChildren<BlockGroup>().transform.rotation = Quaternion.Euler(0, 0, 90 * (int)currentBlock.direction);
+		GetPlayer().Ready();
 	}
 
 	/// <summary>

@@ -129,6 +129,44 @@ public class BattleTests
 		Assert.True(Scene.Path("Canvas/TopBattlePanel").activeSelf);
 	}
 
+	static float Turned(BlockBox box) => Quaternion.Angle(box.currentBlock.GetComponentInChildren<BlockGroup>().transform.rotation, Quaternion.identity);
+
+	[Fact]
+	public void Player1TurnsAHandBlockAQuarterTurnOnlyWhenCanRotateAllows()
+	{
+		Launcher.Launch();
+		Assert.False(Game.Player1.CanRotate());
+		StartBattle();
+		WaitMyTurn();
+		var boxes = Game.Player1.BlockBoxes();
+		var cells = BoardManager.Instance().GetCellInfoes();
+		bool black = Game.Player1.IsBlack;
+		Func<Block, CellInfo, Block.Direction, bool> fits = (b, c, d) => BlockPlacableUtility.IsPlacable(c, b.elements, b.blockElementGroup, d, black, cells);
+		int n = Enumerable.Range(0, 3).First(i => cells.Any(c => fits(boxes[i].currentBlock, c, Block.Direction.Agree90) && !fits(boxes[i].currentBlock, c, Block.Direction.Agree0)));
+		var block = boxes[n].currentBlock;
+		var only = cells.First(c => fits(block, c, Block.Direction.Agree90) && !fits(block, c, Block.Direction.Agree0));
+
+		// Four turns bring a block back as it was.
+		var other = boxes[(n + 1) % 3];
+		for (int i = 0; i < 4; i++) Commands.Run("tap BlockBox[" + (n + 1) % 3 + "].RotateButtonClicked");
+		Assert.Equal((Block.Direction.Agree0, 0f), (other.currentBlock.direction, Turned(other)));
+
+		Commands.Run("tap BlockBox[" + n + "].RotateButtonClicked");
+		Assert.Equal((Block.Direction.Agree90, 90f), (block.direction, MathF.Round(Turned(boxes[n]))));
+		var shape = block.elements.Select(e => BoardUtility.CalcPosition(only.x, only.y, e, Block.Direction.Agree90)).ToList();
+		Assert.Equal("", Drag(n, only));
+		var rows = Commands.Run("board").Split('\n');
+		Assert.All(shape, p => Assert.Equal(black ? 'B' : 'W', char.ToUpper(rows[16 - p.y][p.x - 1])));
+
+		// While the CPU plays for player 1 the hand does not turn.
+		WaitMyTurn();
+		BattleTimeManager.Instance().SetLeftTime(true, 0.2f);
+		Until(() => BattleTimeManager.Instance().IsOnCPUDelegate());
+		Commands.Run("tap BlockBox[" + n + "].RotateButtonClicked");
+		Assert.Equal(0f, Turned(boxes[n]));
+		Until(() => !BattleTimeManager.Instance().IsOnCPUDelegate());
+	}
+
 	[Fact]
 	public void GivingUpIsPlayer1sDefeat()
 	{

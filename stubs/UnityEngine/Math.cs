@@ -49,6 +49,14 @@ namespace UnityEngine {
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 		internal static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+		// Degrees about each axis, applied z, then x, then y, as Unity does.
+		public static Quaternion Euler(float x, float y, float z) {
+			return Mul(Mul(Axis(y, 0, 1, 0), Axis(x, 1, 0, 0)), Axis(z, 0, 0, 1));
+		}
+		static Quaternion Axis(float degrees, float ax, float ay, float az) {
+			float s = (float)Math.Sin(degrees * Math.PI / 360.0);
+			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(degrees * Math.PI / 360.0));
+		}
 		public override string ToString() { return "(" + Mathf.F1(x) + ", " + Mathf.F1(y) + ", " + Mathf.F1(z) + ", " + Mathf.F1(w) + ")"; }
 	}
 
