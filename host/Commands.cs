@@ -73,10 +73,22 @@ public static class Commands
 		var target = Scene.AllComponents().Where(c => c.GetType().Name == parts[0] && c.gameObject.activeInHierarchy).Skip(n).FirstOrDefault()
 			?? Scene.AllComponents().FirstOrDefault(c => c.GetType().Name == parts[0]);
 		if (target == null) return "no " + parts[0];
+		// Purchased coins come only from the store's answer.
+		if (target is CoinManager && parts[1] == "AddChargeCoin") return "no button adds purchased coins: buy them in the store";
 		var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-			.First(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+			.FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+		if (method == null) return "no " + typeDotMethod + " with " + args.Length + " arguments";
 		var values = method.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
-		var result = method.Invoke(target, values);
+		object result = null;
+		try
+		{
+			result = method.Invoke(target, values);
+		}
+		catch (TargetInvocationException e)
+		{
+			// As the engine does for a button: the exception is logged and the run goes on.
+			UnityEngine.Debug.LogError(e.InnerException);
+		}
 		Engine.Step();
 		return result == null ? "" : result.ToString();
 	}

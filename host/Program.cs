@@ -26,7 +26,16 @@ public static class Program
 		string line;
 		while ((line = reader.ReadLine()) != null)
 		{
-			var output = Commands.Run(line);
+			string output;
+			try
+			{
+				output = Commands.Run(line);
+			}
+			catch (Exception e)
+			{
+				// A line the host cannot read: say so and go on.
+				output = "cannot read '" + line.Trim() + "': " + e.Message;
+			}
 			if (output.Length > 0) Console.WriteLine(output);
 			if (line.Trim() == "quit") break;
 		}

@@ -55,9 +55,11 @@ public static partial class Scene
 		var itemPanel = item.GetComponent<ItemPanel>();
 		itemPanel.isFriendBattle = true;
 		Make("FriendProfilePanel", item, typeof(FriendProfilePanel));
-		foreach (var field in new[] { "visibilityEnemyBlockButton", "increaseSkillNumberButton", "visibilityNextBlockButton" })
+		foreach (var type in new[] { ItemType.Type.VisibilityEnemyBlock, ItemType.Type.IncreaseSkillNumber, ItemType.Type.VisibilityNextBlock })
 		{
-			Set(itemPanel, field, Make(field, item, typeof(ItemButton)).GetComponent<ItemButton>());
+			var button = Make(type + "Button", item, typeof(ItemButton)).GetComponent<ItemButton>();
+			button.skillType = type;
+			Set(itemPanel, char.ToLower(type.ToString()[0]) + type.ToString().Substring(1) + "Button", button);
 		}
 
 		Make("Result", Make("HostControls", canvas, typeof(HostControls)), typeof(Text));
@@ -88,7 +90,7 @@ public static partial class Scene
 /// <summary>
 /// What the first commit has no screen for, as host controls: the account buttons that call FBSDKLogin.Login and
 /// FacebookFriend.GetUserProfileImage (the outcome goes to the result Text), and the device opening the app
-/// through a link or switching its language.
+/// through a link, switching its language or using its clipboard.
 /// </summary>
 public class HostControls : MonoBehaviour
 {
@@ -116,5 +118,12 @@ public class HostControls : MonoBehaviour
 	public void Language(string language)
 	{
 		I2.Loc.LocalizationManager.CurrentLanguage = language;
+	}
+
+	/// <summary>The device's clipboard (UniClipboard): copies the text, then shows what it reads back.</summary>
+	public void Copy(string text)
+	{
+		UniClipboard.SetText(text);
+		result.text = "clipboard: " + UniClipboard.GetText();
 	}
 }

@@ -40,7 +40,7 @@ public class BlockCheckPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Renders each level of the Sixth3Pipe card only, with one tile per element offset on the
+    /// Renders each level of the Takefu card only, with one tile per element offset on the
     /// origin grid, and screenshots it.
     /// </summary>
     private IEnumerator SaveImpl()

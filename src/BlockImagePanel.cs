@@ -37,7 +37,7 @@ public class BlockImagePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// For the two card types starting at Circle, records per level the element count, the flag
+    /// For the two card types starting at Hole, records per level the element count, the flag
     /// count, and the empty cells in the bounding box, then logs them as CSV.
     /// </summary>
     private IEnumerator SaveImpl()

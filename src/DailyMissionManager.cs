@@ -142,6 +142,7 @@ public class DailyMissionManager : MonoBehaviour {
 
             dailyMissionCurrent += (int)cellNum;
         }
+        Save();
     }
 
     public Mission GetCurrentMission() {

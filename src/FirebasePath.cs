@@ -2,7 +2,8 @@ using Firebase.Database;
 
 /// <summary>
 /// Realtime Database のパス。users/{firebaseId} にユーザー (name, rate, coin, facebook, friends)、
-/// facebook/{facebookId} に Firebase ID、ranking に世界ランキング順の ID、version に最新のアプリのバージョン。
+/// facebook/{facebookId} に Firebase ID、ranking に世界ランキング順の ID、version に最新のアプリのバージョン、
+/// noLimitTimeBattle に制限時間なし対戦の期間 (start / end)。
 /// </summary>
 public static class FirebasePath {
 
@@ -20,5 +21,9 @@ public static class FirebasePath {
 
 	public static DatabaseReference GetVersionRef() {
 		return FirebaseDatabase.DefaultInstance.GetReference("version");
+	}
+
+	public static DatabaseReference GetNoLimitTimeBattleRef() {
+		return FirebaseDatabase.DefaultInstance.GetReference("noLimitTimeBattle");
 	}
 }

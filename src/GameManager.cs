@@ -72,9 +72,7 @@ public class GameManager : MonoBehaviour {
 	public bool SetCPUEnemy() {
 		bool player1IsBlack = Random.Range(0, 2) == 0;
 		playerSetting.SetPlayerColor(player1IsBlack);
-		// プレイヤー1の名前はシーンの表示のまま
-		Player1.PlayerId = FirebaseLogin.CurrentUserId();
-		Player1.Rating = RatingManager.Instance().GetRating();
+		playerSetting.SetPlayerInfo(UserInfoManager.Instance().GetUserName(), FirebaseLogin.CurrentUserId(), RatingManager.Instance().GetRating(), true);
 		playerSetting.SetPlayerInfo(CPUDeckManager.Instance().GetCPUName(), "CPU", CPUDeckManager.Instance().GetCPURating(), false);
 		playerSetting.GetPlayer(false).thinkType = PlayerType.ThinkType.CPU;
 		return player1IsBlack;
@@ -98,7 +96,8 @@ public class GameManager : MonoBehaviour {
 		BlockManager.Instance().SetDeck(deck2.blocks, !player1IsBlack);
 		SkillManager.Instance().SetSkill(deck1.skill, SkillNumber + itemBonus, player1IsBlack);
 		SkillManager.Instance().SetSkill(deck2.skill, SkillNumber, !player1IsBlack);
-		player2.levelType = cpuLevel;
+		// Random は対戦の前に他のどれかに決める
+		player2.levelType = cpuLevel == CPULevel.Type.Random ? (CPULevel.Type)Random.Range((int)CPULevel.Type.Normal, (int)CPULevel.Type.ThinkSecondWithFlag + 1) : cpuLevel;
 
 		foreach (Player player in new Player[] { player1, player2 }) {
 			player.Init();
@@ -245,7 +244,8 @@ public class GameManager : MonoBehaviour {
 		int flagNumber = player1IsBlack ? number.blackFlag : number.whiteFlag;
 		DailyMissionManager.Instance().SetResult(player1IsBlack, resultType, flagNumber, player1IsBlack ? black : white);
 		MissionManager.Instance().SetResult(player1IsBlack, resultType, flagNumber, player1IsBlack ? black : white);
-		CrownTreasureManager.Instance().Reserve(cellNumber, flagNumber);
+		CrownTreasureManager crown = CrownTreasureManager.Instance();
+		crown.Reserve(crown.MassReservationNumber + cellNumber, crown.FlagReservationNumber + flagNumber);
 		if (isFriendBattle && isWin && friendBattleIds != null) {
 			FriendRecordManager.Instance().Victory(friendBattleIds.friendFirebaseId);
 		}

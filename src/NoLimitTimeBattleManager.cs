@@ -1,10 +1,10 @@
 using System;
 using System.Globalization;
-using System.Text.Json.Nodes;
+using Firebase.Database;
 using UnityEngine;
 
 /// <summary>
-/// 制限時間なし対戦の期間。期間はサービスの設定 (noLimitTimeBattle の start / end) から読む。
+/// 制限時間なし対戦の期間。期間は起動時に Realtime Database の noLimitTimeBattle (start / end) から読んでおく。
 /// </summary>
 public class NoLimitTimeBattleManager : MonoBehaviour
 {
@@ -22,10 +22,26 @@ public class NoLimitTimeBattleManager : MonoBehaviour
 	// The end of the period the user has seen; kept until the end notice is shown.
 	private const string PlayedPeriodEndKey = "NoLimitTimeBattleManager.PlayedPeriodEndKey";
 
-	private static DateTime PeriodTime(string key)
+	// Read when the manager starts; no period until the database answers.
+	private DateTime periodStart = DateTime.MinValue;
+	private DateTime periodEnd = DateTime.MinValue;
+
+	void Start()
 	{
-		JsonNode node = Stubs.ServiceData.Section("noLimitTimeBattle")[key];
-		return node == null ? DateTime.MinValue : DateTime.Parse((string)node, CultureInfo.InvariantCulture);
+		FirebasePath.GetNoLimitTimeBattleRef().GetValueAsync().ContinueWith(task => {
+			if (task.IsFaulted || !task.Result.Exists)
+			{
+				return;
+			}
+			periodStart = PeriodTime(task.Result, "start");
+			periodEnd = PeriodTime(task.Result, "end");
+		});
+	}
+
+	private static DateTime PeriodTime(DataSnapshot period, string key)
+	{
+		DataSnapshot node = period.Child(key);
+		return node.Exists ? DateTime.Parse((string)node.GetValue(true), CultureInfo.InvariantCulture) : DateTime.MinValue;
 	}
 
 	/// <summary>
@@ -34,8 +50,8 @@ public class NoLimitTimeBattleManager : MonoBehaviour
 	public bool IsNoLimitTimeBattle(bool isOnlineBattle = false)
 	{
 		DateTime now = DateTime.Now;
-		DateTime end = PeriodTime("end");
-		if (isOnlineBattle || now < PeriodTime("start") || now >= end)
+		DateTime end = periodEnd;
+		if (isOnlineBattle || now < periodStart || now >= end)
 		{
 			return false;
 		}

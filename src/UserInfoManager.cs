@@ -35,6 +35,10 @@ public class UserInfoManager : MonoBehaviour {
 		return PlayerPrefs.GetString(UserNameKey, "") != "";
 	}
 
+	public string GetUserName() {
+		return PlayerPrefs.GetString(UserNameKey, "");
+	}
+
 	public void SetUserName(string name) {
 		PlayerPrefs.SetString(UserNameKey, name);
 	}

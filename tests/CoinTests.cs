@@ -136,10 +136,23 @@ public class CoinTests : IDisposable
 	[Fact]
 	public void CrownTreasureGrantsCoinsWhenOpenedAndKeepsReservationsAcrossARestart()
 	{
-		var prefs = Prefs(("RatingManager.RatingKey", 1500), (FlagKey, 81), (MassKey, 100));
+		var prefs = Prefs(("RatingManager.RatingKey", 1500), (FlagKey, 80), (MassKey, 90));
 		Launcher.Launch(prefs: prefs);
+		// A battle of 10 cells, one a flag, adds to what the earlier battles reserved.
+		var game = GameManager.Instance();
+		game.SetCPUEnemy();
+		game.playerSetting.SetPlayerColor(true);
+		ModeManager.Instance().SetMode(ModeManager.Mode.Game);
+		var cells = BoardManager.Instance().GetCellInfoes();
+		for (int i = 0; i < 10; i++) cells[i].state = Cell.State.Black;
+		cells[0].isBan = true;
+		int mass = 90 + System.Linq.Enumerable.Count(cells, c => c.state == Cell.State.Black);
+		game.Player1.leftBlockNumber = 0;
+		game.playerSetting.GetPlayer(false).leftBlockNumber = 0;
+		game.OnSkillEnd();
+		Engine.Run(3.7f);
 		Assert.Equal("81/81", TextAt("Canvas/TopBattlePanel/FlagTreasureBox/progressText"));
-		Assert.Equal("100/270", TextAt("Canvas/TopBattlePanel/MassTreasureBox/progressText"));
+		Assert.Equal(mass + "/270", TextAt("Canvas/TopBattlePanel/MassTreasureBox/progressText"));
 
 		Commands.Run("tap CrownTreasureBox.OpenButtonClicked");
 		Assert.True(Active("Canvas/CoinTreasurePanel"));
@@ -151,7 +164,7 @@ public class CoinTests : IDisposable
 		Launcher.Launch(prefs: prefs);
 		Assert.Equal("0/81", TextAt("Canvas/TopBattlePanel/FlagTreasureBox/progressText"));
 		Commands.Run("tap DebugLevelPanel.RatingButtonClicked 9");
-		Assert.Equal("100/600", TextAt("Canvas/TopBattlePanel/MassTreasureBox/progressText"));
+		Assert.Equal(mass + "/600", TextAt("Canvas/TopBattlePanel/MassTreasureBox/progressText"));
 	}
 
 	[Fact]

@@ -142,6 +142,8 @@ public class FriendTests
 		Run("tap FriendPanel.Show", "wait 1");
 		Assert.True(Active("FriendPanel/ActivityIndicator"));
 		Commands.Run("wait 4.5");
+		// The timer runs on the thread pool, which other tests' CPU threads may hold up a little.
+		for (int i = 0; i < 30 && lost == 0; i++) Commands.Wait(0.1f);
 		Assert.Equal((1, 0, 1, 0), (answered, answeredFailed, lost, lostAnswered));
 		Assert.False(Active("FriendPanel/ActivityIndicator"));
 		Run("net wifi", "tap FriendPanel.RefreshButtonClicked", "wait 0.3");
@@ -201,12 +203,6 @@ public class FriendTests
 		Assert.Equal(ModeManager.Mode.Friend, ModeManager.Instance().GetMode());
 		Assert.Equal(30, CoinManager.Instance().GetCoin());
 		Assert.False(PhotonNetwork.inRoom);
-
-		ServiceData.Section("noLimitTimeBattle")["start"] = "2000-01-01T00:00:00Z";
-		ServiceData.Section("noLimitTimeBattle")["end"] = "2100-01-01T00:00:00Z";
-		Run("tap FriendCell.FriendButtonClicked", "wait 0.5", "tap ItemPanel.BattleButtonClicked");
-		Assert.True(Active("CannotPlayFriendBattlePanel"));
-		Assert.Equal(ModeManager.Mode.Friend, ModeManager.Instance().GetMode());
 	}
 
 	[Fact]

@@ -4,10 +4,12 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public static class Launcher
 {
 	/// <summary>Starts on the loading scene and runs until the game scene is up. A returning
-	/// player (tutorial finished) unless told otherwise; prefs and services files are optional.</summary>
-	public static void Launch(bool tutorialFinished = true, string prefs = null, string services = null)
+	/// player (tutorial finished) unless told otherwise; prefs and services files are optional, and before
+	/// changes the stand-ins' data before the game scene is built.</summary>
+	public static void Launch(bool tutorialFinished = true, string prefs = null, string services = null, System.Action before = null)
 	{
 		Scene.Start(prefs, services);
+		before?.Invoke();
 		if (tutorialFinished)
 		{
 			ObscuredPrefs.SetInt("TutorialManager.TutorialFinishKey", 1);

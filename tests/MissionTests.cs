@@ -47,7 +47,8 @@ public class MissionTests
 	[Fact]
 	public void DailyChainCountsOnlyTheActiveMissionAndCountsDownToMidnight()
 	{
-		Launcher.Launch();
+		var prefs = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".json");
+		Launcher.Launch(prefs: prefs);
 		var daily = DailyMissionManager.Instance();
 		daily.SetResult(true, RecordManager.ResultType.Win, 5, 20f);
 		Commands.Run("tap MissionPanel.Show");
@@ -65,6 +66,13 @@ public class MissionTests
 		Assert.Equal("Daily Mission2", TextOf(cell, "title"));
 		Assert.Equal("Total 30 flags", TextOf(cell, "targetText"));
 		Assert.Equal("12/30", TextOf(cell, "progressText"));
+
+		// The progress is kept on the device.
+		Launcher.Launch(prefs: prefs);
+		Commands.Run("tap MissionPanel.Show");
+		Assert.Equal("12/30", TextOf(Assert.Single(Cells(0)), "progressText"));
+		PlayerPrefs.FilePath = null;
+		System.IO.File.Delete(prefs);
 	}
 
 	[Theory]

@@ -228,7 +228,7 @@ public class RulesTests
 	{
 		var names = Enumerable.Range(1, 7).Select(j => "picture5-" + j)
 			.Concat(Enumerable.Range(1, 6).SelectMany(j => new[] { "picture14-" + j, "picture15-" + j })).ToList();
-		names.ForEach(n => File.Delete(Shot(n)));
+		names.Where(n => File.Exists(Shot(n))).ToList().ForEach(n => File.Delete(Shot(n)));
 
 		Scene.Start(scene: "BlockCheck");
 		Engine.Run(0.05f);

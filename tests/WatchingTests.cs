@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading;
 using ExitGames.Client.Photon;
@@ -31,11 +30,10 @@ public class WatchingTests
 		return (JsonArray)ServiceData.Section("photon")["rooms"];
 	}
 
-	static void Period(DateTime start, DateTime end)
+	/// <summary>The period in the database tree, set before the game scene reads it.</summary>
+	static Action Period(DateTime start, DateTime end)
 	{
-		var period = ServiceData.Section("noLimitTimeBattle");
-		period["start"] = start.ToString("o");
-		period["end"] = end.ToString("o");
+		return () => ServiceData.Section("firebase")["database"]["noLimitTimeBattle"] = new JsonObject { ["start"] = start.ToString("o"), ["end"] = end.ToString("o") };
 	}
 
 	[Fact]
@@ -71,8 +69,19 @@ public class WatchingTests
 		var props = new JsonObject { ["player1Name"] = "Sho", ["player2Name"] = "Emi", ["player2Rating"] = 1590 };
 		if (rating != null) props["player1Rating"] = JsonValue.Create(rating);
 		Rooms().Insert(1, new JsonObject { ["name"] = "room-bad", ["playerCount"] = 2, ["customProperties"] = props });
-		var thrown = Assert.Throws<TargetInvocationException>(() => Commands.Run("tap WatchingPanel.Refresh"));
-		Assert.IsType(error, thrown.InnerException);
+		// The tapped method's exception is logged, as the engine does for a button.
+		var log = new StringWriter();
+		var stderr = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Commands.Run("tap WatchingPanel.Refresh");
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		Assert.Contains(error.FullName, log.ToString());
 		Assert.Equal(new[] { "Taro Hanako R1520 R1480" }, Cells().Select(Line));
 	}
 
@@ -82,8 +91,7 @@ public class WatchingTests
 		var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 		var start = DateTime.Now.AddDays(-1);
 		var end = DateTime.Now.AddSeconds(6);
-		Launcher.Launch(prefs: prefs);
-		Period(start, end);
+		Launcher.Launch(prefs: prefs, before: Period(start, end));
 		Commands.Run("tap ItemPanel.Show Random");
 		Commands.Run("tap ItemPanel.BattleButtonClicked");
 		Engine.Run(PhotonMatchingManager.WaitTime + PhotonMatchingManager.ShowEnemyTime + 0.5f);
@@ -95,8 +103,7 @@ public class WatchingTests
 
 		// Relaunched after the period: the battle button shows the notice once, then starts.
 		while (DateTime.Now < end) Thread.Sleep(100);
-		Launcher.Launch(prefs: prefs);
-		Period(start, end);
+		Launcher.Launch(prefs: prefs, before: Period(start, end));
 		var notice = Scene.Path("Canvas/FinishNoLimitTimeBattlePanel");
 		Commands.Run("tap ItemPanel.Show Random");
 		Commands.Run("tap ItemPanel.BattleButtonClicked");
@@ -117,8 +124,7 @@ public class WatchingTests
 	[InlineData(-2, -1, false)]
 	public void NoLimitRulesHoldOnlyDuringThePeriod(int startDays, int endDays, bool running)
 	{
-		Launcher.Launch();
-		Period(DateTime.Now.AddDays(startDays), DateTime.Now.AddDays(endDays));
+		Launcher.Launch(before: Period(DateTime.Now.AddDays(startDays), DateTime.Now.AddDays(endDays)));
 		Assert.Equal(running, NoLimitTimeBattleManager.Instance().IsNoLimitTimeBattle());
 		Assert.False(NoLimitTimeBattleManager.Instance().IsNoLimitTimeBattle(true));
 		Assert.True(AppLovinManager.Instance().IsReady());
