@@ -120,7 +120,7 @@ public class HostControls : MonoBehaviour
 		I2.Loc.LocalizationManager.CurrentLanguage = language;
 	}
 
-	/// <summary>The device's clipboard (UniClipboard): copies the text, then shows what it reads back.</summary>
+	/// <summary>The clipboard (UniClipboard; off Android the system copy buffer): copies the text, then shows what it reads back.</summary>
 	public void Copy(string text)
 	{
 		UniClipboard.SetText(text);

@@ -31,7 +31,7 @@ public class BattleDeckPanel : MonoBehaviour
 		{
 			Card card = cardList[i];
 
-			if (cardExchange != null)
+			if (deckPanel != null)
 			{
 				card.infoButtonClickedCallBack = deckPanel.blockInfoButtonClickedCallback;
 			}

@@ -234,10 +234,15 @@ public class CPULogicJob
 
     /// <summary>
     /// ThinkFirstLevel1 always takes a random scored candidate. ThinkFirstLevel2 does that half the
-    /// time. Every other level takes the best one. bestInfo must be non-null here.
+    /// time. Every other level takes the best one. With no legal placement at all (bestInfo null)
+    /// there is no move: null.
     /// </summary>
     PlaceInfo SelectThinkCPULevelFirst( List<EvalPlaceInfo> infoes, EvalPlaceInfo bestInfo)
     {
+        if (bestInfo == null)
+        {
+            return null;
+        }
         var random = new System.Random();
         if (levelType == CPULevel.Type.ThinkFirstLevel1)
         {
@@ -292,7 +297,7 @@ public class CPULogicJob
             {
                 return SelectThinkCPULevelFirst(infoes, bestInfo);
             }
-            var surroundInfoes = CalcSurroundInfo(placeInfoes, blockSet.element, isBlack, cellInfoes, 1);
+            var surroundInfoes = CalcSurroundInfo(placeInfoes, blockSet.element, isBlack, cellInfoes, 1, thinkFlag, isLastBlock);
             // surroundInfoes is sorted best-first, so only its head can raise max. The remaining
             // entries are still kept as candidates for random picks.
             if (surroundInfoes.Count > 0 && surroundInfoes[0].Evaluate(thinkFlag, isLastBlock) > max)
@@ -321,7 +326,7 @@ public class CPULogicJob
 
             // infoes is passed in so fill scoring skips placements already recorded by the
             // surround pass.
-            var fillInfoes = CalcFillInfo(placeInfoes, blockSet.element, isBlack, cellInfoes, 1, infoes);
+            var fillInfoes = CalcFillInfo(placeInfoes, blockSet.element, isBlack, cellInfoes, 1, infoes, isLastBlock);
             if (fillInfoes.Count > 0 && fillInfoes[0].Evaluate(isLastBlock) > max)
             {
                 PlaceInfo bestPlaceInfo = placeInfoes[fillInfoes[0].index];
@@ -391,9 +396,9 @@ public class CPULogicJob
                 PlaceInfo oneInfo = placeInfoes[number];
                 BoardInfo boardInfo = BoardUtility.CreateBoardInfo(oneInfo.cell, blockSet.element, oneInfo.direction, isBlack, cellInfoes, true, false);
                 PlaceInfo nextInfo = ThinkCPULevelFirst(!isBlack, enemySets, boardInfo.cells, thinkFlag);
-                // Assumes the opponent's reply is non-null and that its boxIndex indexes enemySets
-                // directly.
-                BoardInfo nextBoardInfo = BoardUtility.CreateBoardInfo(nextInfo.cell, enemySets[nextInfo.boxIndex].element, nextInfo.direction, !isBlack, boardInfo.cells, true, false);
+                // Assumes the reply's boxIndex indexes enemySets directly. With no reply the board
+                // stays as this placement left it.
+                BoardInfo nextBoardInfo = nextInfo == null ? boardInfo : BoardUtility.CreateBoardInfo(nextInfo.cell, enemySets[nextInfo.boxIndex].element, nextInfo.direction, !isBlack, boardInfo.cells, true, false);
                 // Black minus white is negated for white, so a larger number is always better for
                 // the side moving. For example, with 30 black and 25 white, white scores -5.
                 int num = nextBoardInfo.BlackCellCount() - nextBoardInfo.WhiteCellCount();
@@ -440,9 +445,9 @@ public class CPULogicJob
 
     /// <summary>
     /// Keeps only placements that surround at least one empty or enemy cell, sorted by descending
-    /// score. Each index points back into placeInfoes.
+    /// score under the caller's scoring. Each index points back into placeInfoes.
     /// </summary>
-    private List<SurroundInfo> CalcSurroundInfo(List<PlaceInfo> placeInfoes, List<Block.BlockElement> elements, bool isBlack, List<CellInfo> cellInfoes, int maxNumber)
+    private List<SurroundInfo> CalcSurroundInfo(List<PlaceInfo> placeInfoes, List<Block.BlockElement> elements, bool isBlack, List<CellInfo> cellInfoes, int maxNumber, bool thinkFlag = false, bool isLastBlock = false)
     {
         List<SurroundInfo> surroundInfoes = new List<SurroundInfo>();
         for (int i = 0; i < placeInfoes.Count; i++)
@@ -464,7 +469,7 @@ public class CPULogicJob
         }
         surroundInfoes.Sort(delegate (SurroundInfo a, SurroundInfo b)
         {
-            return b.Evaluate() - a.Evaluate();
+            return b.Evaluate(thinkFlag, isLastBlock) - a.Evaluate(thinkFlag, isLastBlock);
         });
         if (surroundInfoes.Count < 2)
         {
@@ -577,7 +582,7 @@ public class CPULogicJob
     /// Scores placements by how many cells and flags each side gains or loses, measured as board
     /// totals after the placement minus totals before. Returns at most maxNumber of the best.
     /// </summary>
-    private List<FillInfo> CalcFillInfo(List<PlaceInfo> placeInfoes, List<Block.BlockElement> elements, bool isBlack, List<CellInfo> cellInfoes, int maxNumber, List<EvalPlaceInfo> targets)
+    private List<FillInfo> CalcFillInfo(List<PlaceInfo> placeInfoes, List<Block.BlockElement> elements, bool isBlack, List<CellInfo> cellInfoes, int maxNumber, List<EvalPlaceInfo> targets, bool isLastBlock = false)
     {
         BoardUtility.BoardNumberInfo boardNum = BoardUtility.GetBoardInfo(cellInfoes);
         List<FillInfo> fillInfos = new List<FillInfo>();
@@ -610,7 +615,7 @@ public class CPULogicJob
         }
         fillInfos.Sort(delegate (FillInfo a, FillInfo b)
         {
-            return b.Evaluate() - a.Evaluate();
+            return b.Evaluate(isLastBlock) - a.Evaluate(isLastBlock);
         });
         return fillInfos.GetRange(0, Math.Min(maxNumber, fillInfos.Count));
     }

@@ -75,10 +75,6 @@ public class CoinManager : MonoBehaviour {
     }
 
     public void AddChargeCoin(int number) {
-        // The base is taken before adding, so the animation counts up from the value already
-        // shown.
-        this.animationIncreaseBaseCoin = currentTotalCoinNumber;
-
         currentChargeCoinNumber += number;
         // Only the purchased count is sent to Firebase. Free coins stay local.
         FirebaseIO.ChangeCoin(currentChargeCoinNumber);
@@ -100,15 +96,15 @@ public class CoinManager : MonoBehaviour {
     }
 
     int animationIncreaseCoin;
-    int animationIncreaseBaseCoin;
     private const float CoinAminationTime = 1f;
 
     /// <summary>
-    /// iTween calls this with progress from 0 to 1. For example, base 50 plus 20 at progress 0.5
-    /// shows 60, and at 1 it shows 70.
+    /// iTween calls this with progress from 0 to 1; the count-up ends on the balance less any
+    /// reservation, whatever was gained or spent meanwhile. For example, a balance of 70 after
+    /// a gain of 20 shows 60 at progress 0.5, and 70 at 1.
     /// </summary>
     void SetIncrease(float progress) {
-        currentTotalCoinNumber = animationIncreaseBaseCoin + (int)(animationIncreaseCoin * progress);
+        currentTotalCoinNumber = GetRealCoin() - useCoinTemplateNumber - (int)(animationIncreaseCoin * (1f - progress));
     }
 
     [SerializeField]
@@ -119,7 +115,6 @@ public class CoinManager : MonoBehaviour {
     /// </summary>
     /// <param name="number">コインの枚数。</param>
     public void AddCoin(int number) {
-        this.animationIncreaseBaseCoin = currentTotalCoinNumber;
         currentFreeCoinNumber += number;
         Save();
 

@@ -50,6 +50,13 @@ public class DragAndDropItem : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 
     public void OnBeginDrag(PointerEventData eventData) 
     {
+        // A drag that starts while the last one still bounces back ends that one first, so its
+        // animation cannot take over this drag's icon.
+        if (draggedItem != null) {
+            iTween.Stop(icon);
+            draggedItem.StopAllCoroutines();
+            draggedItem.ForceEnd();
+        }
         isOnPlacing = false;
 
         if (dragType == DragType.GameBlock) {

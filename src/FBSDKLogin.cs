@@ -212,7 +212,7 @@ public class FBSDKLogin : MonoBehaviour
 			if (string.IsNullOrEmpty (result.Error) && !result.Cancelled) {
 				IDictionary data = result.ResultDictionary ["data"] as IDictionary;
 				string photoUrl = data ["url"] as string;
-				StartCoroutine (fetchProfilePic (photoUrl, onSuccess));
+				StartCoroutine (fetchProfilePic (photoUrl, onSuccess, onFailed));
 			} else {
 				onFailed ();
 			}
@@ -220,12 +220,16 @@ public class FBSDKLogin : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Has no failure path: a failed download still yields a texture and reports success.
+	/// A failed download reports failure and keeps no picture.
 	/// </summary>
-	IEnumerator fetchProfilePic (string url, Action onSuccess)
+	IEnumerator fetchProfilePic (string url, Action onSuccess, Action onFailed)
 	{
 		WWW www = new WWW (url);
 		yield return www;
+		if (!string.IsNullOrEmpty (www.error)) {
+			onFailed ();
+			yield break;
+		}
 		Texture2D profilePic = www.texture;
 
 		UserInfoManager.Instance ().SetProfileImage (profilePic, true);

@@ -35,17 +35,23 @@ public class FacebookFriend : MonoBehaviour {
 				IDictionary data = result.ResultDictionary ["data"] as IDictionary;
 				string photoUrl = data ["url"] as string;
 				Debug.Log("PhotoURL : " + photoUrl);
-				StartCoroutine (fetchProfilePic (photoUrl, onSuccess));
+				StartCoroutine (fetchProfilePic (photoUrl, onSuccess, onFailed));
 			} else {
 				onFailed();
 			}
 		});
 	}
 
-	IEnumerator fetchProfilePic (string url, Action<Texture2D> onSuccess){
+	IEnumerator fetchProfilePic (string url, Action<Texture2D> onSuccess, Action onFailed){
 		WWW www = new WWW (url);
 		yield return www;
+		if (!string.IsNullOrEmpty (www.error)) {
+			www.Dispose ();
+			onFailed ();
+			yield break;
+		}
 		Texture2D profilePic = www.texture;
+		www.Dispose ();
 		// GetRawTextureData is called only for this log line.
 		Debug.Log("profilePic width : "+profilePic.width+", height : "+profilePic.height+", type : " + profilePic.format + ", length : " + profilePic.GetRawTextureData().Length);
 

@@ -21,6 +21,9 @@ public class FirebaseFriend : MonoBehaviour
 			if (task.IsFaulted) {
 				Debug.Log ("GetFriendInfo Failed");
 				failed ();
+			} else if (!task.Result.Exists) {
+				// No record for this id: the lookup fails.
+				failed ();
 			} else if (task.IsCompleted) {
 				var snapshot = task.Result;
 				string friendName = (string)snapshot.Child ("name").GetValue (true);

@@ -55,6 +55,7 @@ public class FirebaseStorageIO : MonoBehaviour {
 	IEnumerator Fetch(string url, Action<Texture2D> onComplete) {
 		WWW www = new WWW(url);
 		yield return www;
-		onComplete(www.texture);
+		// A failed download gives no picture.
+		onComplete(string.IsNullOrEmpty(www.error) ? www.texture : null);
 	}
 }

@@ -38,8 +38,8 @@ public class FriendCell : MonoBehaviour
     public int index = -1;
 
     /// <summary>
-    /// Set once the name and rating have arrived; the list panels wait on this flag for every cell
-    /// before showing them.
+    /// Set once the name and rating have arrived, or the lookup has failed; the list panels wait on
+    /// this flag for every cell before showing them.
     /// </summary>
     public bool gotFriendInfo;
 
@@ -141,7 +141,8 @@ public class FriendCell : MonoBehaviour
         },
         delegate()
         {
-
+            // A failed lookup is done too, so the panels do not wait on it for ever.
+            gotFriendInfo = true;
         });
     }
 

@@ -69,7 +69,7 @@ public class GamePanel : MonoBehaviour
         if (ModeManager.Instance().GetMode() == ModeManager.Mode.Replay) return;
         if (GameManager.Instance().gameState != GameManager.GameState.OnPlayer1) return;
 
-        ZenneNixSoundManager.Instance().PlaySoundClick();
+        if (isSoundPlay) ZenneNixSoundManager.Instance().PlaySoundClick();
         GameManager.Instance().GiveUp(GameManager.Instance().Player1.IsBlack);
     }
 

@@ -53,12 +53,12 @@ public class MissionCellAnimation : MonoBehaviour {
 	private void Show() {
 		var time = 0.5f;
 
-		// Moves this transform off-screen to the right, then tweens mainPanel back to the original
-		// x. This relies on mainPanel moving with this transform.
-		var pos = transform.position;
+		// Moves mainPanel off-screen to the right, then tweens it back to the original x; this
+		// transform stays where it is, so Hide slides out from it.
+		var pos = mainPanel.transform.position;
 		var targetPos = pos.x;
 		pos.x = pos.x + Screen.width * 1.2f;
-		transform.position = pos;
+		mainPanel.transform.position = pos;
 
 		iTween.MoveTo(mainPanel.gameObject, iTween.Hash(
 			"x", targetPos,

@@ -5,12 +5,18 @@ public class UniClipboard {
     static IBoard _board;
 
     /// <summary>
-    /// Created on first use and then kept. This getter always builds AndroidBoard, which needs the
-    /// Android Java runtime.
+    /// Created on first use and then kept: AndroidBoard on an Android device, which has the Java
+    /// runtime it needs; EditorBoard everywhere else.
     /// </summary>
     static IBoard board {
         get {
-            if (_board == null) _board = new AndroidBoard();
+            if (_board == null) {
+#if UNITY_ANDROID && !UNITY_EDITOR
+                _board = new AndroidBoard();
+#else
+                _board = new EditorBoard();
+#endif
+            }
             return _board;
         }
     }

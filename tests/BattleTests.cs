@@ -94,11 +94,15 @@ public class BattleTests
 		var block = Game.Player1.BlockBoxes()[1].currentBlock;
 		var legal = cells.First(c => BlockPlacableUtility.IsPlacable(c, block.elements, block.blockElementGroup, block.direction, Game.Player1.IsBlack, cells));
 		int count = Count(mine);
+		// Box 1 is dragged while box 0, dropped where it cannot go, still bounces back.
+		Drag(0, BoardManager.Instance().GetCellInfo(1, 16));
 		Assert.Equal("", Drag(1, legal));
 		Assert.True(Count(mine) > count);
 		Assert.Equal(1, Game.Player1.leftBlockNumber);
 		Commands.Wait(0.1f);
 		Assert.Equal("cannot drag now", Drag(0, legal));
+		Engine.Run(0.6f);
+		Assert.DoesNotContain(Scene.AllComponents(), c => c.gameObject.name == "Icon");
 
 		// The CPU answers; then player 1's skill acts on its cells.
 		WaitMyTurn();

@@ -81,6 +81,15 @@ public class CoinTests : IDisposable
 
 		Launcher.Launch(prefs: prefs);
 		Assert.Equal("1,095", TextAt("Canvas/HeaderPanel/CoinAndText/CoinText"));
+
+		// A second gain and a reservation while the count-up runs: it ends on the balance less the reservation.
+		Commands.Run("tap DebugLevelPanel.AddCoinButtonClicked");
+		Commands.Run("wait 0.1");
+		Commands.Run("tap DebugLevelPanel.AddCoinButtonClicked");
+		Commands.Run("tap ItemPanel.Show Random");
+		Commands.Run("tap ItemPanel.IncreaseSkillNumberButtonClicked");
+		Commands.Run("wait 1.1");
+		Assert.Equal("3,075", TextAt("Canvas/HeaderPanel/CoinAndText/CoinText"));
 	}
 
 	[Fact]

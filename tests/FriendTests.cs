@@ -81,6 +81,7 @@ public class FriendTests
 	[InlineData("firebase", "FailedFirebaseLogin")]
 	[InlineData("me", "FailedGetUserName")]
 	[InlineData("me/picture", "FailedGetUserImage")]
+	[InlineData("picture", "FailedGetUserImage")]
 	[InlineData("me/friends", "FailedGetFriend")]
 	public void EachLoginStepReportsItsOwnFailure(string failing, string expected)
 	{
@@ -88,11 +89,12 @@ public class FriendTests
 		{
 			if (failing == "cancel") s["facebook"]["login"] = "cancel";
 			else if (failing == "firebase") s["firebase"]["auth"]["providers"] = new JsonArray("anonymous");
+			else if (failing == "picture") s["facebook"]["account"]["picture"] = "no address";
 			else s["facebook"]["failingCalls"] = new JsonArray(failing);
 		});
 		Run("tap HostControls.Login", "wait 0.3");
 		Assert.Equal("login: " + expected, Result());
-		Assert.Equal(failing.StartsWith("me/"), (string)Db["users"]["player"]["name"] == "Taro Yamada");
+		Assert.Equal(failing.StartsWith("me/") || failing == "picture", (string)Db["users"]["player"]["name"] == "Taro Yamada");
 		Assert.False(Db["users"]["player"]["friends"].AsObject().ContainsKey("hanako"));
 	}
 
@@ -128,6 +130,12 @@ public class FriendTests
 		Db["users"]["player"]["friends"]["hanako"] = "100002";
 		Run("tap FriendPanel.RefreshButtonClicked", "wait 0.3");
 		Assert.Equal(new[] { "Hanako 1620 #1", "Mei 1550 #2", "Ken 1480 #3" }, Rows("FriendListScrollView"));
+
+		// A friend whose record is gone does not hold up the list.
+		Db["users"]["player"]["friends"]["gone"] = "100009";
+		Run("tap FriendPanel.RefreshButtonClicked", "wait 0.3");
+		Assert.False(Active("FriendPanel/ActivityIndicator"));
+		Assert.Equal(new[] { "Hanako 1620 #1", "Mei 1550 #2", "Ken 1480 #3", " 0 #4" }, Rows("FriendListScrollView"));
 	}
 
 	/// <summary>AsyncTimeout's race: an answered read wins over its timer; an unanswered one fails once after 5 s.</summary>
@@ -339,5 +347,9 @@ public class FriendTests
 		Assert.Equal("picture: none", Result());
 		Run("tap HostControls.Login", "wait 0.3", "tap HostControls.FriendPicture 100002", "wait 0.2");
 		Assert.Equal("picture: 200x200", Result());
+		// A picture at a bad address fails.
+		ServiceData.Section("facebook")["friends"][0]["picture"] = "no address";
+		Run("tap HostControls.FriendPicture 100002", "wait 0.2");
+		Assert.Equal("picture: failed", Result());
 	}
 }

@@ -42,6 +42,15 @@ public class MissionTests
 		var next = Assert.Single(Cells(1));
 		Assert.Equal("1,200", TextOf(next, "targetText"));
 		Assert.Equal("1,150/1,200", TextOf(next, "progressText"));
+
+		// A cell that slid in slides out again, from where it stands.
+		float x = next.transform.position.x;
+		next.GoodMorningAnimation(() => { });
+		Commands.Run("wait 0.6");
+		next.GoodByeAnimation(() => { });
+		Commands.Run("wait 0.6");
+		Assert.Equal(x, next.transform.position.x);
+		Assert.Equal(x - Screen.width * 1.2f, next.GetComponentsInChildren<Transform>().First(t => t.name == "mainPanel").position.x, 1);
 	}
 
 	[Fact]

@@ -145,6 +145,23 @@ public class RulesTests
 		Assert.True(BlockPlacableUtility.IsPlacable(BoardUtility.GetCell(place.cell.x, place.cell.y, cells), set.element, set.elementGroup, place.direction, false, cells));
 	}
 
+	// The searches themselves (CPULogic's fallback would hide a throw): with no legal placement the greedy one
+	// has no move; when the opponent has no blocks left to reply, the two-ply one still answers.
+	[Fact]
+	public void SearchesAnswerWhenNoBlockOrNoReplyCanBePlaced()
+	{
+		var hand = Hand(BlockType.ShapeType.Straight2);
+		var first = new CPULogicJob(false, hand, hand, Fire(0), Fire(0), Board(), CPULevel.Type.ThinkFirst, 5, CPULogic.TutorialState.EnemyEnd, DateTime.Now);
+		first.LoopCount();
+		Assert.Null(first.Result.placeInfo);
+
+		var cells = Board("", WhiteRing);
+		var second = new CPULogicJob(false, hand, new List<BlockSet>(), Fire(0), Fire(0), cells, CPULevel.Type.ThinkSecond, 5, CPULogic.TutorialState.EnemyEnd, DateTime.Now);
+		second.LoopCount();
+		var place = second.Result.placeInfo;
+		Assert.True(BlockPlacableUtility.IsPlacable(BoardUtility.GetCell(place.cell.x, place.cell.y, cells), hand[0].element, hand[0].elementGroup, place.direction, false, cells));
+	}
+
 	[Theory]
 	[InlineData(CPULogic.TutorialState.Enemy1st, 0, "BLOCK 11,8 Agree270 0")]
 	[InlineData(CPULogic.TutorialState.Enemy2nd, 1, "SKILL 9,8")]

@@ -76,5 +76,7 @@ public class StartTests
 		Launcher.Launch();
 		UniClipboard.SetText("invite code 42");
 		Assert.Equal("invite code 42", UniClipboard.GetText());
+		// Off Android it is the system copy buffer.
+		Assert.Equal("invite code 42", GUIUtility.systemCopyBuffer);
 	}
 }

@@ -38,6 +38,7 @@ namespace UnityEngine {
 			}
 			return Engine.StartCoroutine(this, routine);
 		}
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, at = Engine.time + time }); }
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }
