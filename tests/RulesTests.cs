@@ -146,7 +146,7 @@ public class RulesTests
 	}
 
 	// The searches themselves (CPULogic's fallback would hide a throw): with no legal placement the greedy one
-	// has no move; when the opponent has no blocks left to reply, the two-ply one still answers.
+	// has no move; when the opponent has nothing to place in reply, the two-ply one still answers.
 	[Fact]
 	public void SearchesAnswerWhenNoBlockOrNoReplyCanBePlaced()
 	{
