@@ -22,13 +22,13 @@ public class AppLovinManager : MonoBehaviour{
 		AppLovin.SetUnityAdListener (gameObject.name);
 		AppLovin.LoadRewardedInterstitial ();
 	}
-	private bool IsAppLovinReadyReady()
+	private bool IsAppLovinReady()
 	{
 		return AppLovin.IsIncentInterstitialReady ();
 	}
 	public bool IsReady()
 	{
-		if (IsAppLovinReadyReady ()) {
+		if (IsAppLovinReady ()) {
 			return true;
 		}
 		return UnityAdsManager.Instance ().IsReady ();
@@ -41,7 +41,7 @@ public class AppLovinManager : MonoBehaviour{
     public void Show(Action<bool> complete)
     {
         
-        if (IsAppLovinReadyReady())
+        if (IsAppLovinReady())
         {
             resultMovie = complete;
             AppLovin.ShowRewardedInterstitial();

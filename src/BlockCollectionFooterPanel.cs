@@ -19,17 +19,17 @@ public class BlockCollectionFooterPanel : MonoBehaviour
 	/// Page count set by Show. It must be set before UpdatePanel, which does nothing while it is
 	/// below 2.
 	/// </summary>
-	private int maxIndex = 0;
+	private int pageCount = 0;
 
 	public void NextButtonClicked()
 	{
 		ZenneNixSoundManager.Instance().PlaySoundClick();
 
 		currentIndex++;
-		if (currentIndex >= maxIndex)
+		if (currentIndex >= pageCount)
 		{
 			// Clamps at the last page, e.g. with 3 pages a click on page 2 stays at 2.
-			currentIndex = maxIndex - 1;
+			currentIndex = pageCount - 1;
 		}
 
 		// The collection panel is told the new page. It is expected to call UpdatePanel back,
@@ -52,7 +52,7 @@ public class BlockCollectionFooterPanel : MonoBehaviour
 
 	public void UpdatePanel(int index)
 	{
-		if (maxIndex < 2)
+		if (pageCount < 2)
 		{
 			return;
 		}
@@ -62,7 +62,7 @@ public class BlockCollectionFooterPanel : MonoBehaviour
 
 		// The last-page check runs first. With 2 pages, page 1 shows only prev, and page 0 shows
 		// only next.
-		if (currentIndex >= maxIndex - 1)
+		if (currentIndex >= pageCount - 1)
 		{
 			prevButton.gameObject.SetActive(true);
 			nextButton.gameObject.SetActive(false);
@@ -87,7 +87,7 @@ public class BlockCollectionFooterPanel : MonoBehaviour
 
 	public void Show(int count)
 	{
-		maxIndex = count;
+		pageCount = count;
 
 		if (count >= 2)
 		{

@@ -40,12 +40,12 @@ public class BlockCollectionManager : MonoBehaviour {
     /// </summary>
     public List<BlockCardTypeInfo> GetCollectionWithoutDeck () {
 
-        var decks = DeckManager.Instance ().GetCurrentDeck ().blocks;
+        var deckBlocks = DeckManager.Instance ().GetCurrentDeck ().blocks;
 
         var result = new List<BlockCardTypeInfo>();
 
         foreach (var block in currentCollectionBlockTypes) {
-            if (!decks.Exists (b => b.cardType == block.cardType)) {
+            if (!deckBlocks.Exists (b => b.cardType == block.cardType)) {
                 result.Add (block);
             }
         }

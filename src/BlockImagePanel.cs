@@ -55,9 +55,9 @@ public class BlockImagePanel : MonoBehaviour
                 block.SetType(info, true);
                 block.NoDragType();
                 yield return new WaitForSeconds(0.1f);
-                DebugInfo info2 = new DebugInfo();
-                info2.name = ((BlockType.CardType)i).ToString();
-                info2.blockNum = block.elements.Count;
+                DebugInfo debugInfo = new DebugInfo();
+                debugInfo.name = ((BlockType.CardType)i).ToString();
+                debugInfo.blockNum = block.elements.Count;
                 int flagNum = 0;
                 int minX = 100;
                 int minY = 100;
@@ -86,10 +86,10 @@ public class BlockImagePanel : MonoBehaviour
                         maxY = one.y;
                     }
                 }
-                info2.flagNum = flagNum;
+                debugInfo.flagNum = flagNum;
                 // For example, 5 elements in a 3×2 bounding box leave 6 - 5 = 1.
-                info2.surroundLevel = (maxX - minX + 1) * (maxY - minY + 1) - info2.blockNum;
-                infoList.Add(info2);
+                debugInfo.surroundLevel = (maxX - minX + 1) * (maxY - minY + 1) - debugInfo.blockNum;
+                infoList.Add(debugInfo);
                 SaveImage(i, j);
                 yield return new WaitForSeconds(0.4f);
             }

@@ -26,12 +26,12 @@ public class CPULogicJob
     DateTime initThinkTime;
     CPULogic.TutorialState tutorialState;
 
-    public CPULogicJob(bool isBlackC, List<BlockSet> _sets, List<BlockSet> _enemySets, SkillBattleInfo _skill, SkillBattleInfo _enemySkill, List<CellInfo> cellInfoes, CPULevel.Type level, int _leftBlockNumber, CPULogic.TutorialState _tutorialState, DateTime _initThinkTime, Action<CPULogicJob> callback = null)
+    public CPULogicJob(bool _isBlack, List<BlockSet> _sets, List<BlockSet> _enemySets, SkillBattleInfo _skill, SkillBattleInfo _enemySkill, List<CellInfo> cellInfoes, CPULevel.Type level, int _leftBlockNumber, CPULogic.TutorialState _tutorialState, DateTime _initThinkTime, Action<CPULogicJob> callback = null)
     {
         IsEnd = false;
         Count = 0;
         CallBack = callback;
-        isBlack = isBlackC;
+        isBlack = _isBlack;
         sets = _sets;
         enemySets = _enemySets;
         skill = _skill;
@@ -649,16 +649,16 @@ public class CPULogicJob
     {
         System.Random _random = new System.Random();
 
-        PlaceInfo myGO;
+        PlaceInfo temp;
 
         int n = aList.Count;
         for (int i = 0; i < n; i++)
         {
             // NextDouble returns a random number between 0 and 1.
             int r = i + (int)(_random.NextDouble() * (n - i));
-            myGO = aList[r];
+            temp = aList[r];
             aList[r] = aList[i];
-            aList[i] = myGO;
+            aList[i] = temp;
         }
 
         return aList;

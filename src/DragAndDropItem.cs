@@ -67,13 +67,13 @@ public class DragAndDropItem : MonoBehaviour, IBeginDragHandler, IDragHandler, I
             BoardManager.Instance().BoardReady(blockGroup.parentBlock.parentBox.boxIndex);
 
         } else if (dragType == DragType.GameSkill) {
-            var skillboxfield = GetComponentInParent<SkillBox>();
-            if (!skillboxfield.GetPlayer().CanUseSkill()) {
+            var skillbox = GetComponentInParent<SkillBox>();
+            if (!skillbox.GetPlayer().CanUseSkill()) {
                 // Returning here leaves icon null, so OnDrag ignores this drag and OnEndDrag goes
                 // straight to DragPostProccess without placing anything.
                 return;
             }
-            skillboxfield.OnBeginDrag();
+            skillbox.OnBeginDrag();
             BoardManager.Instance().BoardSkillReady();
 
         } else if (dragType == DragType.DeckBlock) {

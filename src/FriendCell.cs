@@ -72,10 +72,10 @@ public class FriendCell : MonoBehaviour
         if (firebaseId.IndexOf("ID") == 0)
         {
             string normalID = firebaseId.Remove(0, 2);
-            int tID;
-            if (int.TryParse(normalID, out tID))
+            int cpuIndex;
+            if (int.TryParse(normalID, out cpuIndex))
             {
-                return tID;
+                return cpuIndex;
             }
         }
 

@@ -24,14 +24,14 @@ public class FriendHeaderPanel : MonoBehaviour
 	public void Show(bool isFriendTabActive)
 	{
 		// 「誰も招待していません」のサイズを調整
-		var tRT = invitationText.rectTransform;
+		var textRectTransform = invitationText.rectTransform;
 		// Fits the label to its current text width, which changes with the language.
-		tRT.sizeDelta = new Vector2(invitationText.preferredWidth, tRT.sizeDelta.y);
+		textRectTransform.sizeDelta = new Vector2(invitationText.preferredWidth, textRectTransform.sizeDelta.y);
 		
 		// 「誰も招待していません」の背景のサイズを調整
-		var tRT2 = invitationImage.rectTransform;
+		var backgroundRectTransform = invitationImage.rectTransform;
 		// Background is 50 units wider than the label, keeping 25 of padding on each side.
-		tRT2.sizeDelta = new Vector2(invitationText.preferredWidth + 50, tRT2.sizeDelta.y);
+		backgroundRectTransform.sizeDelta = new Vector2(invitationText.preferredWidth + 50, backgroundRectTransform.sizeDelta.y);
 
 		if(isFriendTabActive)
 		{

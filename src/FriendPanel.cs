@@ -108,13 +108,13 @@ public class FriendPanel : MonoBehaviour
 		worldCellList.Clear();
 
 		activityIndicator.gameObject.SetActive(true);
-		FirebaseRanking.GetRankingIds(delegate(List<string> friends)
+		FirebaseRanking.GetRankingIds(delegate(List<string> rankingIds)
 		{
-			Debug.Log("ranking count : " + friends.Count);
+			Debug.Log("ranking count : " + rankingIds.Count);
 
-			for (int i = 0; i < friends.Count; i++)
+			for (int i = 0; i < rankingIds.Count; i++)
 			{
-				string firebaseId = friends[i];
+				string firebaseId = rankingIds[i];
 				var cell = Instantiate(worldCellTemplate, worldCellTemplate.transform.parent);
 				cell.index = i;
 				cell.SetFirebaseId(firebaseId);

@@ -77,14 +77,14 @@ public class GuidePanel : MonoBehaviour
 			guideScrollView.gameObject.SetActive(false);
 		}
         
-        var txs = I2.Loc.LocalizationManager.GetAllLanguages();
+        var languages = I2.Loc.LocalizationManager.GetAllLanguages();
 		// The scroll view list is matched to the language list by index, so both need the same
 		// order and at least as many panels as languages.
-		for(int i = 0; i < txs.Count; i++)
+		for(int i = 0; i < languages.Count; i++)
 		{
 			// Rebuilds only when the language changed since the last Show; otherwise the existing
 			// copy is kept.
-			if(txs[i] == I2.Loc.LocalizationManager.CurrentLanguage && targetIndex != i)
+			if(languages[i] == I2.Loc.LocalizationManager.CurrentLanguage && targetIndex != i)
 			{
 				if(this.targetScrollViewPanel != null)
 					Destroy(this.targetScrollViewPanel.gameObject);

@@ -63,7 +63,7 @@ public class MissionCellAnimation : MonoBehaviour {
 		iTween.MoveTo(mainPanel.gameObject, iTween.Hash(
 			"x", targetPos,
 			"time", time,
-			"oncomplete", "OnCompleteHide",
+			"oncomplete", "OnCompleteShow",
 			"oncompletetarget", this.gameObject,
 			"easeType", "easeOutQuad",
             "space", "world"
@@ -81,16 +81,13 @@ public class MissionCellAnimation : MonoBehaviour {
 		iTween.MoveTo(mainPanel.gameObject, iTween.Hash(
 			"x", targetPos,
 			"time", time,
-			"oncomplete", "OnCompleteShow",
+			"oncomplete", "OnCompleteHide",
 			"oncompletetarget", this.gameObject,
 			"easeType", "easeInQuad",
             "space", "world"
 		));
 	}
 
-	/// <summary>
-	/// The callback names are crossed between Show and Hide, but both run the same stored callback.
-	/// </summary>
 	void OnCompleteShow(){
 		if(onComplete != null){
 			onComplete();

@@ -59,8 +59,8 @@ public class PlayerSetting : MonoBehaviour
 		}
 	}
 	
-	public string	GetName(bool isHost)
+	public string	GetName(bool isPlayer1)
 	{
-		return (isHost) ? player1.PlayerName : player2.PlayerName;
+		return (isPlayer1) ? player1.PlayerName : player2.PlayerName;
 	}
 }

@@ -9,10 +9,10 @@ public class RatingCalculator
 	const float K = 32f;
 
 	// 敗北時のレーティング変化量 (0以下、最低でも1下がる)
-	public static int CalcDefeatRating(int player1Rating, int player2Rating)
+	public static int CalcDefeatRating(int loserRating, int winnerRating)
 	{
 		// 勝つ見込み
-		double expected = 1.0 / (1.0 + Math.Pow(10.0, (player2Rating - player1Rating) / 400.0));
+		double expected = 1.0 / (1.0 + Math.Pow(10.0, (winnerRating - loserRating) / 400.0));
 		int down = (int)Math.Round(K * expected);
 		return -Math.Max(1, down);
 	}

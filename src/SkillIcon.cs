@@ -42,8 +42,8 @@ public class SkillIcon : MonoBehaviour
 
 	public Texture2D GetSpecialTexture(SkillType.Type skillType, bool isBlack)
 	{
-		var spTexture = GetSpecialIcon(skillType);
-		return isBlack ? spTexture.blackIcon : spTexture.whiteIcon;
+		var specialIcon = GetSpecialIcon(skillType);
+		return isBlack ? specialIcon.blackIcon : specialIcon.whiteIcon;
 	}
 
 	private SpecialIcon GetSpecialIcon(SkillType.Type skillType)

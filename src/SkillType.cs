@@ -55,8 +55,8 @@ public class SkillType
 		for (int i = 1; i < skillRange; i++)
 		{
 			var skillType = (SkillType.Type)i;
-			var skillGruop = SkillType.SkillGroup(skillType);
-			if (skillGruop != Group.Flag)
+			var skillGroup = SkillType.SkillGroup(skillType);
+			if (skillGroup != Group.Flag)
 				skillTypes.Add(skillType);
 		}
 
