@@ -60,8 +60,7 @@ public static partial class Scene
 		Set(skill.GetComponent<SkillBox>(), "countText", Make("CountText", skill, typeof(Text)).GetComponent<Text>());
 		Set(player, "skillBox", skill.GetComponent<SkillBox>());
 		Set(player, "cpuLogic", Make("CPULogic", go, typeof(CPULogic)).GetComponent<CPULogic>());
-		var name = Make("NameText", go, typeof(Text)).GetComponent<Text>();
-		Set(player, "nameText", name);
+		Set(player, "nameText", Make("NameText", go, typeof(Text)).GetComponent<Text>());
 
 		var score = Make("ScoreTimePanel", go, typeof(ScoreTimePanel));
 		var time = Make("TimeText", score, typeof(Text)).GetComponent<Text>();

@@ -76,8 +76,7 @@ public static partial class Scene
 		Link("LoginManager.firebaseErrorPanel", "Canvas/FirebaseErrorPanel");
 		Link("BattleInfoManager.forceUpdatePanel", "Canvas/ForceUpdatePanel");
 		Link("HostControls.result", "Canvas/HostControls/Result");
-		var top = Path("Canvas/TopBattlePanel/ItemPanel");
-		foreach (var item in new[] { top, Path("Canvas/FriendPanel/ItemPanel") })
+		foreach (var item in new[] { Path("Canvas/TopBattlePanel/ItemPanel"), Path("Canvas/FriendPanel/ItemPanel") })
 		{
 			if (item == null) continue;
 			Set(item.GetComponent<ItemPanel>(), "friendProfilePanel", Path("Canvas/FriendPanel/ItemPanel/FriendProfilePanel").GetComponent<FriendProfilePanel>());

@@ -33,14 +33,12 @@ public class AdsTimeManager : MonoBehaviour {
 	/// With no saved time it is far below zero.
 	/// </summary>
 	public TimeSpan NextShownableTime(){
-		DateTime v = preShownTime.AddMinutes (LimitMinutes);
-		return v - DateTime.Now;
+		return preShownTime.AddMinutes (LimitMinutes) - DateTime.Now;
 	}
 	void Load() {
 		if(ObscuredPrefs.HasKey (PreShownTimeKey)){
 			string strTime=ObscuredPrefs.GetString (PreShownTimeKey);
-			DateTime time=DateTime.FromBinary (Convert.ToInt64 ( strTime));
-			preShownTime = time;
+			preShownTime = DateTime.FromBinary (Convert.ToInt64 ( strTime));
 		}
 		else{
 			preShownTime=DateTime.MinValue;

@@ -58,8 +58,7 @@ public class BattleDeckPanel : MonoBehaviour
 			skillCard.infoButtonClickedCallBack = deckPanel.skillInfoButtonClickedCallback;
 		}
 
-		SkillType.Type type = DeckManager.Instance().GetCurrentDeck().skill.type;
-		skillCard.skillType = type;
+		skillCard.skillType = DeckManager.Instance().GetCurrentDeck().skill.type;
 		skillCard.Refresh();
 	}
 

@@ -131,8 +131,7 @@ public class BattleInfoManager : MonoBehaviour {
 			string strTime = ObscuredPrefs.GetString(OnBattleTimeKey) ;
 			// The time is stored as DateTime.ToBinary text; it must parse back to a long or this
 			// throws.
-			DateTime timeKey = DateTime.FromBinary(System.Convert.ToInt64(strTime));
-			return timeKey;
+			return DateTime.FromBinary(System.Convert.ToInt64(strTime));
 		}
 		return DateTime.MinValue;
 	}

@@ -32,9 +32,7 @@ public class BlockAutoMoveManager : MonoBehaviour {
 			// Copies only while both lists have the same length, since dummy i drives item i.
 			if (itemObjects.Count > 0 && itemObjects.Count == dummyObjects.Count) {
 				for (int i = 0; i < itemObjects.Count; i++) {
-					GameObject items = itemObjects [i];
-					GameObject dummies = dummyObjects [i];
-					items.transform.position = dummies.transform.position;
+					itemObjects [i].transform.position = dummyObjects [i].transform.position;
 				}
 			}
 		}

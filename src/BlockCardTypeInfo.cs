@@ -54,8 +54,7 @@ public class BlockCardTypeInfo {
 	/// </summary>
 	public BlockShapeInfo ShapeType() {
 		List<BlockShapeInfo> levels = Shapes(cardType);
-		int level = Level();
-		return levels[System.Math.Min(level, levels.Count) - 1];
+		return levels[System.Math.Min(Level(), levels.Count) - 1];
 	}
 
 	static BlockShapeInfo S(Shape shape, int banType) {

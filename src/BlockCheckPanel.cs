@@ -57,7 +57,6 @@ public class BlockCheckPanel : MonoBehaviour
                 block.NoDragType();
                 var parent = Instantiate(prefab, transform);
                 parent.SetActive(true);
-                var element = block.elements;
                 // The cell pitch comes from the on-screen distance between the origin marker and
                 // the right and bottom markers.
                 float width = right.transform.position.x - origin.transform.position.x;

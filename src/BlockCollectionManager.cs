@@ -92,12 +92,10 @@ public class BlockCollectionManager : MonoBehaviour {
         if (!currentCollectionBlockTypes.Exists (w => w.cardType == type)) {
             // A card not owned comes back as a new entry with exp 0 and is not added to the
             // collection.
-            BlockCardTypeInfo noHaveBlock = new BlockCardTypeInfo (type, 0);
-            return noHaveBlock;
+            return new BlockCardTypeInfo (type, 0);
         }
 
-        var block = currentCollectionBlockTypes.Find (w => w.cardType == type);
-        return block;
+        return currentCollectionBlockTypes.Find (w => w.cardType == type);
     }
 
     public void AddCollection(BlockCardTypeInfo blockType) {
@@ -141,7 +139,7 @@ public class BlockCollectionManager : MonoBehaviour {
 
         foreach (var block in currentCollectionBlockTypes) {
             blocks.Add ((int)block.cardType);
-            exps.Add ((int)block.cardExp);
+            exps.Add (block.cardExp);
         }
 
         PlayerPrefsX.SetIntArray (blockKey, blocks.ToArray ());

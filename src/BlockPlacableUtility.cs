@@ -66,9 +66,7 @@ public class BlockPlacableUtility : MonoBehaviour {
 		foreach(Block.BlockElement posInBlock in elements)
 		{
 			IntVector2 pos = BoardUtility.CalcPosition(cell.x, cell.y, posInBlock, direction);
-			int x = pos.x;
-			int y = pos.y;
-			calcPos.Add(new IntVector2(x, y));
+			calcPos.Add(new IntVector2(pos.x, pos.y));
 		}
 		return calcPos;
 	}
@@ -99,7 +97,6 @@ public class BlockPlacableUtility : MonoBehaviour {
 			}
 		}
 
-		Cell.State myState = isBlack ? Cell.State.Black : Cell.State.White;
 		Cell.State enemyState = isBlack ? Cell.State.White : Cell.State.Black;
 
 		bool all8EmptyFlag = true;

@@ -439,8 +439,7 @@ public class CPULogicJob
             return ThinkCPULevelSecond(isBlack, sets, enemySets, cellInfoes, leftBlockNumber > 1);
         }
         // An unlisted level yields null.
-        PlaceInfo dummy = null;
-        return dummy;
+        return null;
     }
 
     /// <summary>

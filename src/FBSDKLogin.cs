@@ -124,7 +124,6 @@ public class FBSDKLogin : MonoBehaviour
 				var friendsList = new List<string> ();
 				foreach (var entry in friendList) {
 					var friend = entry as IDictionary;
-					var fName = friend ["name"] as string;
 					var fId = friend ["id"] as string;
 					friendsList.Add (fId);
 				}

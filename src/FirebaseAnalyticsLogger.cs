@@ -156,7 +156,7 @@ public class FirebaseAnalyticsLogger : MonoBehaviour
 		FirebaseAnalytics.LogEvent (
 			"GetMission",
 			new Parameter (FirebaseAnalytics.ParameterItemName, mission.missionType.ToString ()),
-			new Parameter (FirebaseAnalytics.ParameterValue, (int)mission.missionTarget)
+			new Parameter (FirebaseAnalytics.ParameterValue, mission.missionTarget)
 		);
 	}
 

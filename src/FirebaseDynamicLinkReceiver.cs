@@ -10,7 +10,7 @@ public class FirebaseDynamicLinkReceiver : MonoBehaviour
 	{
 		Debug.Log ("FirebaseDynamicLinkReceiver Start()");
 		// Creates the default Firebase app before links are read.
-		var app = Firebase.FirebaseApp.Create ();
+		Firebase.FirebaseApp.Create ();
 		var urlStr = URLSchemeUtility.getURLScheme ();
 		var id = URLSchemeUtility.GetID (urlStr);
 		if (!string.IsNullOrEmpty (id)) {

@@ -38,13 +38,12 @@ public static class FirebaseIO {
 	public static void SetUserFacebookFriends(string firebaseUserId, List<string> facebookFriendIds) {
 		var friendsRef = FirebasePath.GetUserIdRef(firebaseUserId).Child("friends");
 		foreach (var facebookId in facebookFriendIds) {
-			var id = facebookId;
-			FirebasePath.GetFacebookIdRef(id).GetValueAsync().ContinueWith(task => {
+			FirebasePath.GetFacebookIdRef(facebookId).GetValueAsync().ContinueWith(task => {
 				if (task.IsFaulted || !task.Result.Exists) {
-					Debug.Log("facebook friend not in firebase : " + id);
+					Debug.Log("facebook friend not in firebase : " + facebookId);
 					return;
 				}
-				friendsRef.Child((string)task.Result.GetValue(true)).SetValueAsync(id);
+				friendsRef.Child((string)task.Result.GetValue(true)).SetValueAsync(facebookId);
 			});
 		}
 	}

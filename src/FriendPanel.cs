@@ -214,8 +214,7 @@ public class FriendPanel : MonoBehaviour
 
 		for (int i = 0; i < worldCellList.Count; i++)
 		{
-			var cell = worldCellList[i];
-			cell.gameObject.SetActive(true);
+			worldCellList[i].gameObject.SetActive(true);
 		}
 	}
 

@@ -28,8 +28,7 @@ public class FriendRecordManager : MonoBehaviour {
 
         if (ObscuredPrefs.HasKey(friendListKey)) {
 
-            var array = PlayerPrefsX.GetStringArray(friendListKey);
-            return new List<string>(array);
+            return new List<string>(PlayerPrefsX.GetStringArray(friendListKey));
 
         } else {
 

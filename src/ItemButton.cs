@@ -21,8 +21,7 @@ public class ItemButton : MonoBehaviour {
     public bool enabled;
 
     private void Start() {
-        var coin = ItemType.Coin (skillType);
-        coinText.text = coin.ToString();
+        coinText.text = ItemType.Coin (skillType).ToString();
     }
 
     /// <summary>

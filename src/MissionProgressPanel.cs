@@ -20,7 +20,7 @@ public class MissionProgressPanel : MonoBehaviour {
         }
 
         progressText.text =  current.ToString("N0") + "/" + target.ToString("N0");
-        progressImage.fillAmount = (float)current / (float) target;
+        progressImage.fillAmount = current / target;
     }
 
     public void SetProgress(int current, int target){

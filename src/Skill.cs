@@ -27,8 +27,7 @@ public class Skill
 	
 	public Skill Clone()
 	{
-		Skill skill = new Skill(type, exp);
-		return skill;
+		return new Skill(type, exp);
 	}
 	
 	// level取得(0～)

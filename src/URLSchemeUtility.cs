@@ -12,8 +12,7 @@ public static class URLSchemeUtility {
 	/// 起動・復帰に使われたリンク (Android のプラグインが Intent から取る)。リンクで開かれていなければ空文字。
 	/// </summary>
 	public static string getURLScheme() {
-		var plugin = new AndroidJavaClass(PluginClass);
-		return plugin.CallStatic<string>("getURLScheme") ?? string.Empty;
+		return new AndroidJavaClass(PluginClass).CallStatic<string>("getURLScheme") ?? string.Empty;
 	}
 
 	/// <summary>

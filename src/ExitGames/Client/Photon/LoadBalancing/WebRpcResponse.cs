@@ -16,17 +16,17 @@ namespace ExitGames.Client.Photon.LoadBalancing
             // read out "directly accessible" values
             object value;
 
-            response.Parameters.TryGetValue((byte)ParameterCode.UriPath, out value);
+            response.Parameters.TryGetValue(ParameterCode.UriPath, out value);
             this.Name = value as string;
 
-            response.Parameters.TryGetValue((byte)ParameterCode.WebRpcReturnCode, out value);
+            response.Parameters.TryGetValue(ParameterCode.WebRpcReturnCode, out value);
             // The return code arrives boxed as a byte; -1 means the response carried none.
             this.ReturnCode = value != null ? (byte)value : -1;
 
-            response.Parameters.TryGetValue((byte)ParameterCode.WebRpcParameters, out value);
+            response.Parameters.TryGetValue(ParameterCode.WebRpcParameters, out value);
             this.Parameters = value as Dictionary<string, object>;
 
-            response.Parameters.TryGetValue((byte)ParameterCode.WebRpcReturnMessage, out value);
+            response.Parameters.TryGetValue(ParameterCode.WebRpcReturnMessage, out value);
             this.DebugMessage = value as string;
         }
 
