@@ -15,7 +15,7 @@ public class BoardRangeManager : MonoBehaviour {
 
 	public bool IsInRange(Vector3 position) {
 		Vector3 bottomLeft = BoardManager.Instance().GetCell(1, 1).transform.position;
-		Vector3 upRight = BoardManager.Instance().GetCell(16, 16).transform.position;
+		Vector3 upRight = BoardManager.Instance().GetCell(BoardUtility.BoardSize, BoardUtility.BoardSize).transform.position;
 		float half = (upRight.x - bottomLeft.x) / 15f / 2f;
 		return position.x >= bottomLeft.x - half && position.x <= upRight.x + half
 			&& position.y >= bottomLeft.y - half && position.y <= upRight.y + half;

@@ -94,7 +94,7 @@ public class DeckManager : MonoBehaviour {
     public Deck GetCurrentDeck() {
 
         //0番目以外のデッキは存在できない。
-        return decks[0];
+        return decks[DefaultDeckIndex];
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ public class DeckManager : MonoBehaviour {
     public void ChangeBlock(BlockCardTypeInfo blockType, int index) {
 
         //0番目以外のデッキは存在できない。
-        this.decks[0].blocks[index] = blockType;
+        this.decks[DefaultDeckIndex].blocks[index] = blockType;
         
         Save();
         
@@ -122,7 +122,7 @@ public class DeckManager : MonoBehaviour {
 
     public void ChangeSkill(Skill skill) {
         //0番目以外のデッキは存在できない。
-        this.decks[0].skill = skill;
+        this.decks[DefaultDeckIndex].skill = skill;
         Save();
     }
 
@@ -139,7 +139,7 @@ public class DeckManager : MonoBehaviour {
     void Save() {
 
         //0番目以外のデッキは存在できない。
-        for (int deckNumber = 0; deckNumber <= 0; deckNumber++) {
+        for (int deckNumber = 0; deckNumber <= MaxDeckIndex; deckNumber++) {
             //特定のデッキ判定。
             var deck = decks[deckNumber];
 
@@ -168,7 +168,7 @@ public class DeckManager : MonoBehaviour {
 
         //デッキデータ。
         this.decks.Clear();
-        for (int deckNumber = 0; deckNumber <= 0; deckNumber++) {
+        for (int deckNumber = 0; deckNumber <= MaxDeckIndex; deckNumber++) {
             
             var deck = new Deck();
 

@@ -176,7 +176,7 @@ public class DragAndDropItem : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     /// rounds to 2 and gives x = 3. Returns null outside 1..16.
     /// </summary>
     IntVector2 CalcPosition() {
-        int displaySize = 16;
+        int displaySize = BoardUtility.BoardSize;
 
         var bottomleft = BoardManager.Instance().GetCell(1, 1);
         var upright = BoardManager.Instance().GetCell(displaySize, displaySize);

@@ -103,16 +103,15 @@ public class SkillShapeType
 			case Type.Kosumi2:
 			case Type.Straight1:
 			case Type.Straight2:
-				// These equal margin 0.85 times 1.5 (1.275), times 1 (0.85) and times 3 (2.55).
-				return 1.2750001f;
+				return margin * 1.5f;
 			case Type.Keima1:
 			case Type.Keima2:
 			case Type.Tobi1:
 			case Type.Tobi2:
-				return 0.85f;
+				return margin;
 		}
 
-		return 2.5500002f;
+		return margin * 3f;
 	}
 
 	public static float DragDropScaleCoef(Type shapeType)
