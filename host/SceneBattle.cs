@@ -1,4 +1,4 @@
-// The host's scene builder: the objects of issue 4 (the battle).
+// The host's scene builder: the battle.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The host's scene builder: the objects of issue 6 (coins, shop, videos, treasure, debug panel).
+// The host's scene builder: coins, shop, videos, treasure and the debug panel.
 using UnityEngine;
 using UnityEngine.UI;
 

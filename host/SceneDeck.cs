@@ -1,4 +1,4 @@
-// The host's scene builder: the objects of issue 8 (deck and collection), and the "DragUnits" tool scene.
+// The host's scene builder: the deck and collection, and the "DragUnits" tool scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The host's scene builder: the objects of issue 9 (accounts, friends, invitations, shares).
+// The host's scene builder: accounts, friends, invitations and shares.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -87,7 +87,7 @@ public static partial class Scene
 }
 
 /// <summary>
-/// What the first commit has no screen for, as host controls: the account buttons that call FBSDKLogin.Login and
+/// What the game has no screen for, as host controls: the account buttons that call FBSDKLogin.Login and
 /// FacebookFriend.GetUserProfileImage (the outcome goes to the result Text), and the device opening the app
 /// through a link, switching its language or using its clipboard.
 /// </summary>

@@ -1,4 +1,4 @@
-// The host's scene builder: the objects of issue 7 (missions).
+// The host's scene builder: the missions.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The host's scene builder: the objects of issue 10 (watching, no-time-limit, Photon).
+// The host's scene builder: watching, the no-time-limit battle and Photon.
 using ExitGames.Client.Photon.LoadBalancing;
 using UnityEngine;
 using UnityEngine.UI;

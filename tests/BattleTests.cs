@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 4's jobs: a battle against the CPU, giving up, items, a battle cut short; and the battle's rules.</summary>
+/// <summary>Jobs: a battle against the CPU, giving up, items, a battle cut short; and the battle's rules.</summary>
 public class BattleTests
 {
 	static GameManager Game => GameManager.Instance();

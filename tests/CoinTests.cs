@@ -7,7 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6's jobs: coins, the coin shop, rewarded videos, the crown treasure, the debug panel.</summary>
+/// <summary>Jobs: coins, the coin shop, rewarded videos, the crown treasure, the debug panel.</summary>
 public class CoinTests : IDisposable
 {
 	static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "coin-tests-prefs-" + Environment.ProcessId + ".json");

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 8's jobs: the battle deck, the collection pages, moving items between units.</summary>
+/// <summary>Jobs: the battle deck, the collection pages, moving items between units.</summary>
 public class DeckTests
 {
 	const string Deck = "Canvas/DeckPanel/";

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 9's jobs: accounts, friends, invitations and shares.</summary>
+/// <summary>Jobs: accounts, friends, invitations and shares.</summary>
 public class FriendTests
 {
 	static JsonObject Db { get { return (JsonObject)ServiceData.Section("firebase")["database"]; } }

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 7's jobs: the mission panel and its claims, the daily mission chain.</summary>
+/// <summary>Jobs: the mission panel and its claims, the daily mission chain.</summary>
 public class MissionTests
 {
 	static MissionCell[] Cells(int index)

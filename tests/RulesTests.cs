@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3's jobs: placement, surrounding, the CPU's move, skills, card levels, capture tools, effect test.</summary>
+/// <summary>Jobs: placement, surrounding, the CPU's move, skills, card levels, capture tools, effect test.</summary>
 public class RulesTests
 {
 	static IEnumerable<(int x, int y)> Points(string text)

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Issue 2's jobs: start and loading, the network check, the clipboard.</summary>
+/// <summary>Jobs: start and loading, the network check, the clipboard.</summary>
 public class StartTests
 {
 	[Fact]

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using State = TutorialBattleManager.BattleTutorialState;
 
-/// <summary>Issue 5's job: the tutorial battle on first launch.</summary>
+/// <summary>Job: the tutorial battle on first launch.</summary>
 public class TutorialTests
 {
 	static readonly Color TargetLight = new Color(0.3f, 0.9f, 1f, 0.6f);

@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 10's jobs: watching games, the no-time-limit battle, the Photon demo scene, the web RPC reply.</summary>
+/// <summary>Jobs: watching games, the no-time-limit battle, the Photon demo scene, the web RPC reply.</summary>
 public class WatchingTests
 {
 	/// <summary>The listed cells (the template and a cell that failed stay inactive).</summary>
