@@ -76,8 +76,8 @@ public class CoinPurchasePopup : MonoBehaviour
 	private void SetAlpha(float alpha)
 	{
 		float scale = mainPanel.transform.localScale.x;
-		float parseNum = (scale - initialScale) / (finalScale - initialScale);
-		mainPanel.transform.position = Vector3.Lerp(mainOrigin.transform.position, mainTarget.transform.position, parseNum);
+		float progress = (scale - initialScale) / (finalScale - initialScale);
+		mainPanel.transform.position = Vector3.Lerp(mainOrigin.transform.position, mainTarget.transform.position, progress);
 
 		Color color = bg.color;
 		// The background peaks at 100/255 ≈ 0.39 alpha, not fully opaque.

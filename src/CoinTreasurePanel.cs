@@ -95,8 +95,8 @@ public class CoinTreasurePanel : MonoBehaviour
 	{
 		float scale = mainPanel.transform.localScale.x;
 		// Fraction of the grow animation done. It drives the position lerp from origin to target.
-		float parseNum = (scale - initialScale) / (finalScale - initialScale);
-		mainPanel.transform.position = Vector3.Lerp(mainOrigin.transform.position, mainTarget.transform.position, parseNum);
+		float progress = (scale - initialScale) / (finalScale - initialScale);
+		mainPanel.transform.position = Vector3.Lerp(mainOrigin.transform.position, mainTarget.transform.position, progress);
 
 		Color color = bg.color;
 		color.a = alpha * 100f / 255f;
